@@ -1,0 +1,9 @@
+namespace TorreVio {
+    public enum TextSourceState {
+        Unknown,
+        Enabled,
+        Disabled,
+        DeletedWithData,
+        DataWithoutConfig
+    }
+}

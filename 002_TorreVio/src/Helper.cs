@@ -1,0 +1,681 @@
+using System;
+using System.Drawing;
+using System.Windows.Media.Media3D;
+
+namespace TorreVio
+{
+    // Collection of helper methods
+    internal partial class Helper
+    {
+#pragma warning disable IDE0060 // Remove unused parameter
+        /// <summary>
+        /// The managed and native enums are converted by plain casts, so their numeric values must
+        /// stay in step. Values with no named member pass through unchanged; no conversion in this
+        /// region checks its input.
+        /// </summary>
+        public static AlarmType ToAlarmType( Galrarel.IAlarm.AlarmType_t inEnum )
+        {
+            return (AlarmType)inEnum;
+        }
+
+        public static AlarmState ToAlarmState( Galrarel.IAlarm.AlarmState_t inEnum )
+        {
+            return (AlarmState)inEnum;
+        }
+
+        public static Galrarel.IAlarm.AlarmAcknowledgePermission_t ToSysAlarmAcknowledgePermission(AlarmAcknowledgePermission inEnum)
+        {
+            return (Galrarel.IAlarm.AlarmAcknowledgePermission_t)inEnum;
+        }
+
+        //========================================================================
+        // IClient:
+        //========================================================================
+
+        public static MidalinError ToMidalinError( Galrarel.MidalinError_t inEnum )
+        {
+            return (MidalinError)inEnum;
+        }
+
+
+        public static Galrarel.IStreamGroup.PlaybackMode_t ToSysPlaybackMode( PlaybackMode inEnum )
+        {
+            return (Galrarel.IStreamGroup.PlaybackMode_t)inEnum;
+        }
+
+        //========================================================================
+        // IFrameImage:
+        //========================================================================
+
+        public static ImageQuality ToImageQuality( Galrarel.ImageQuality_t inEnum )
+        {
+            return (ImageQuality)inEnum;
+        }
+        public static Galrarel.ImageQuality_t ToSysImageQuality( ImageQuality inEnum )
+        {
+            return (Galrarel.ImageQuality_t)inEnum;
+        }
+
+
+        //========================================================================
+        // IBackup:
+        //========================================================================
+
+        public static BackupState ToBackupState( Galrarel.IBackup.BackupState_t inEnum )
+        {
+            return (BackupState)inEnum;
+        }
+
+        //========================================================================
+        // IDetection:
+        //========================================================================
+
+        public static DetectionClass ToDetectionClass( Galrarel.DetectionClass_t inEnum )
+        {
+            return (DetectionClass)inEnum;
+        }
+
+        //========================================================================
+        // IActivityZone:
+        //========================================================================
+
+        public static ActivityType ToActivityType( Galrarel.ActivityType_t inEnum )
+        {
+            return (ActivityType)inEnum;
+        }
+
+        //========================================================================
+        // IDataStore:
+        //========================================================================
+
+        public static DataStoreClass ToDataStoreClass(Galrarel.IDataStore.DataStoreClass_t inEnum)
+        {
+            return (DataStoreClass)inEnum;
+        }
+
+        //========================================================================
+        // IEvent:
+        //========================================================================
+
+        public static Galrarel.IEvent.EventLinkMode_t ToSysEventLinkMode(EventLinkMode inEnum)
+        {
+            return (Galrarel.IEvent.EventLinkMode_t)inEnum;
+        }
+
+        public static Galrarel.IEvent.EventType_t ToSysEventType(EventType inEnum)
+        {
+            return (Galrarel.IEvent.EventType_t)inEnum;
+        }
+
+        public static Galrarel.IEvent.EventCategory_t ToSysEventCategory(EventCategory inEnum)
+        {
+            return (Galrarel.IEvent.EventCategory_t)inEnum;
+        }
+
+        public static Galrarel.TimelineEventPrecision_t ToSysTimelineEventPrecision(TimelineEventPrecision inEnum)
+        {
+            return (Galrarel.TimelineEventPrecision_t)inEnum;
+        }
+
+        //========================================================================
+        // IExport:
+        //========================================================================
+
+        public static StorageRecoveryState ToStorageRecoveryState(Galrarel.StorageRecoveryState_t inEnum)
+        {
+            return (StorageRecoveryState)inEnum;
+        }
+
+        public static StorageUpgradeState ToStorageUpgradeState(Galrarel.StorageUpgradeState_t inEnum)
+        {
+            return (StorageUpgradeState)inEnum;
+        }
+
+
+        public static ExportState ToExportState(Galrarel.IExport.ExportState_t inEnum)
+        {
+            return (ExportState)inEnum;
+        }
+
+
+        public static Galrarel.CompressionFormat_t ToSysCompressionFormat(CompressionFormat inEnum)
+        {
+            return (Galrarel.CompressionFormat_t)inEnum;
+        }
+
+        //========================================================================
+        // INetwork:
+        //========================================================================
+
+        public static LoginResult ToLoginResult(Galrarel.LoginResult_t inEnum)
+        {
+            return (LoginResult)inEnum;
+        }
+
+        public static AuthenticationType ToAuthenticationType(Galrarel.AuthenticationType_t inEnum)
+        {
+            return (AuthenticationType)inEnum;
+        }
+
+        public static INetworkInterface.NetworkInterfaceType ToNetworkInterfaceType(Galrarel.INetworkInterface.InterfaceType_t inEnum)
+        {
+            return (TorreVio.INetworkInterface.NetworkInterfaceType)inEnum;
+        }
+
+        public static Galrarel.AuthenticationType_t ToSysAuthenticationType(AuthenticationType inEnum)
+        {
+            return (Galrarel.AuthenticationType_t)inEnum;
+        }
+
+        public static Galrarel.NetworkConnectionType_t ToSysNetworkConnectionType(NetworkConnectionType inEnum)
+        {
+            return (Galrarel.NetworkConnectionType_t)inEnum;
+        }
+
+
+        public static NetworkConnectionType ToNetworkConnectionType(Galrarel.NetworkConnectionType_t inEnum)
+        {
+            return (NetworkConnectionType)inEnum;
+        }
+
+
+        //========================================================================
+        // IQuery:
+        //========================================================================
+
+        public static QuerySearch ToQuerySearch(Galrarel.IQuery.QuerySearch_t inEnum)
+        {
+            return (QuerySearch)inEnum;
+        }
+        public static QueryType ToQueryType(Galrarel.IQuery.QueryType_t inEnum)
+        {
+            return (QueryType)inEnum;
+        }
+        public static QueryState ToQueryState(Galrarel.IQuery.QueryState_t inEnum)
+        {
+            return (QueryState)inEnum;
+        }
+
+        //========================================================================
+        // IStream:
+        //========================================================================
+
+        public static ImageRotation ToImageRotation(Galrarel.IStream.ImgRotation_t inEnum)
+        {
+            return (ImageRotation)inEnum;
+        }
+
+
+        public static PlaybackMode ToPlaybackMode(Galrarel.IStreamGroup.PlaybackMode_t inEnum)
+        {
+            return (PlaybackMode)inEnum;
+        }
+
+        //========================================================================
+        // ITextSource:
+        //========================================================================
+
+        public static TextSourceState ToTextSourceState(Galrarel.ITextSource.TextSourceState_t inEnum)
+        {
+            return (TextSourceState)inEnum;
+        }
+
+        //========================================================================
+        // IEvent:
+        //========================================================================
+
+        public static EventCategory ToEventCategory(Galrarel.IEvent.EventCategory_t inEnum)
+        {
+            return (EventCategory)inEnum;
+        }
+
+        public static EventLinkMode ToEventLinkMode(Galrarel.IEvent.EventLinkMode_t inEnum)
+        {
+            return (EventLinkMode)inEnum;
+        }
+
+        public static EventType ToEventType(Galrarel.IEvent.EventType_t inEnum)
+        {
+            return (EventType)inEnum;
+        }
+
+        public static AlarmAcknowledgeType ToAlarmAcknowledgeType( Galrarel.AlarmAcknowledgeType_t inEnum )
+        {
+            return (AlarmAcknowledgeType)inEnum;
+        }
+
+        //========================================================================
+        // AlarmTrigger:
+        //========================================================================
+
+        public static AlarmTriggerType ToAlarmTriggerType( Galrarel.AlarmTriggerType_t inEnum )
+        {
+            return (AlarmTriggerType)inEnum;
+        }
+
+        //========================================================================
+        // IDevice:
+        //========================================================================
+
+        public static RebootReason ToRebootReason(Galrarel.RebootReason_t inEnum)
+        {
+            return (RebootReason)inEnum;
+        }
+
+        public static StorageVolumeFailedReason ToStorageVolumeFailedReason(Galrarel.StorageVolumeFailedReason_t inEnum)
+        {
+            return (StorageVolumeFailedReason)inEnum;
+        }
+
+        public static DeviceConnectionType ToDeviceConnectionType(int inEnum)
+        {
+            return (DeviceConnectionType)inEnum;
+        }
+
+        //========================================================================
+        // IEntityPtz:
+        //========================================================================
+
+        public static Galrarel.IEntityPtz.PanTiltDirection_t ToSysPanTiltDirection(PanTiltDirection inEnum)
+        {
+            return (Galrarel.IEntityPtz.PanTiltDirection_t)inEnum;
+        }
+
+        public static Galrarel.IEntityPtz.FocusDiscreteAction_t ToSysFocusDiscreteAction(FocusDiscreteAction inEnum)
+        {
+            return (Galrarel.IEntityPtz.FocusDiscreteAction_t)inEnum;
+        }
+
+
+        public static Galrarel.IEntityPtz.PtzPresetAction_t ToSysPtzPresetAction(PtzPresetAction inEnum)
+        {
+            return (Galrarel.IEntityPtz.PtzPresetAction_t)inEnum;
+        }
+
+        public static Galrarel.IEntityPtz.PtzPatternAction_t ToSysPtzPatternAction(PtzPatternAction inEnum)
+        {
+            return (Galrarel.IEntityPtz.PtzPatternAction_t)inEnum;
+        }
+
+        #region Helper2.hpp
+
+        // Convert
+        public static uint Convert(PtzMovement movement)
+        {
+            uint flags_1 = 0;
+
+            // Pan maps to bit 1 and tilt to bit 2, so pan plus tilt gives 3. Any other movement
+            // bits are dropped.
+            flags_1 |= (uint)(((movement & PtzMovement.ptzMovementPan) == 0) ? 0 : 1);
+
+            if ((movement & PtzMovement.ptzMovementTilt) != 0)
+                flags_1 |= 2;
+
+            return flags_1;
+        }
+
+        public static CodingDependency Convert(Galrarel.IFrameImageH264.CodingDependency_t sysCodingDependencyType)
+        {
+            // Native values with no matching case come back as -1 cast to the enum, so callers
+            // must treat -1 as "unknown".
+            switch (sysCodingDependencyType)
+            {
+            case Galrarel.IFrameImageH264.CodingDependency_t.toEncoding:
+                return CodingDependency.CodingDependency_toEncoding;
+            case Galrarel.IFrameImageH264.CodingDependency_t.onPreceding:
+                return CodingDependency.CodingDependency_onPrecedingFrame;
+            case Galrarel.IFrameImageH264.CodingDependency_t.onFollowing:
+                return CodingDependency.CodingDependency_onFollowingFrame;
+            case Galrarel.IFrameImageH264.CodingDependency_t.nonReference:
+                return CodingDependency.CodingDependency_nonReference;
+            default:
+                return (CodingDependency)(-1);
+            }
+        }
+
+        public static Galrarel.IFrameImageH264.CodingDependency_t Convert(CodingDependency sdkCodingDependencyType)
+        {
+            // An unknown managed value becomes -1 cast to the native type, which matches the
+            // reverse conversion.
+            switch (sdkCodingDependencyType)
+            {
+            case CodingDependency.CodingDependency_toEncoding:
+                return Galrarel.IFrameImageH264.CodingDependency_t.toEncoding;
+            case CodingDependency.CodingDependency_onPrecedingFrame:
+                return Galrarel.IFrameImageH264.CodingDependency_t.onPreceding;
+            case CodingDependency.CodingDependency_onFollowingFrame:
+                return Galrarel.IFrameImageH264.CodingDependency_t.onFollowing;
+            case CodingDependency.CodingDependency_nonReference:
+                return Galrarel.IFrameImageH264.CodingDependency_t.nonReference;
+            default:
+                return (Galrarel.IFrameImageH264.CodingDependency_t) (-1);
+            }
+        }
+
+        public static PixelFormat Convert(Galrarel.IFrameImageRaw.PixelFormat_t sysFrameType)
+        {
+            // Unknown native formats fall back to BGRx instead of failing, so callers cannot tell
+            // a fallback from a real BGRx frame.
+            switch (sysFrameType)
+            {
+                case Galrarel.IFrameImageRaw.PixelFormat_t.BGRx:
+                    return PixelFormat.PixelFormat_BGRx;
+                case Galrarel.IFrameImageRaw.PixelFormat_t.BGR:
+                    return PixelFormat.PixelFormat_BGR;
+                case Galrarel.IFrameImageRaw.PixelFormat_t.XL1E5:
+                    return PixelFormat.PixelFormat_XL1E5;
+                case Galrarel.IFrameImageRaw.PixelFormat_t.Y8:
+                    return PixelFormat.PixelFormat_Y8;
+                default:
+                    return PixelFormat.PixelFormat_BGRx;
+            }
+        }
+
+        public static Galrarel.IFrameImageRaw.PixelFormat_t Convert(PixelFormat sdkFrameType)
+        {
+            // Unknown managed formats fall back to BGRx, the same default as the reverse
+            // conversion.
+            switch(sdkFrameType)
+            {
+                case PixelFormat.PixelFormat_BGRx:
+                    return Galrarel.IFrameImageRaw.PixelFormat_t.BGRx;
+                case PixelFormat.PixelFormat_BGR:
+                    return Galrarel.IFrameImageRaw.PixelFormat_t.BGR;
+                case PixelFormat.PixelFormat_XL1E5:
+                    return Galrarel.IFrameImageRaw.PixelFormat_t.XL1E5;
+                case PixelFormat.PixelFormat_Y8:
+                    return Galrarel.IFrameImageRaw.PixelFormat_t.Y8;
+                default:
+                    return Galrarel.IFrameImageRaw.PixelFormat_t.BGRx;
+            }
+        }
+
+        public static MediaCoding Convert(Galrarel.MediaCoding_t sysMediaCoding)
+        {
+            // Unrecognised native codings are reported as H264.
+            switch (sysMediaCoding)
+            {
+                case Galrarel.MediaCoding_t.mediaCodingH264:
+                    return MediaCoding.mediaCodingH264;
+                case Galrarel.MediaCoding_t.mediaCodingJFIF:
+                    return MediaCoding.mediaCodingJFIF;
+                case Galrarel.MediaCoding_t.mediaCodingJPEG2000:
+                    return MediaCoding.mediaCodingJPEG2000;
+                case Galrarel.MediaCoding_t.mediaCodingH264_SVC:
+                    return MediaCoding.mediaCodingH264_SVC;
+                default:
+                    return MediaCoding.mediaCodingH264;
+            }
+        }
+        
+        public static Galrarel.MediaCoding_t Convert(MediaCoding sdkMediaCoding)
+        {
+            // Unrecognised managed codings are sent to the engine as H264.
+            switch (sdkMediaCoding)
+            {
+                case MediaCoding.mediaCodingH264:
+                    return Galrarel.MediaCoding_t.mediaCodingH264;
+                case MediaCoding.mediaCodingJFIF:
+                    return Galrarel.MediaCoding_t.mediaCodingJFIF;
+                case MediaCoding.mediaCodingJPEG2000:
+                    return Galrarel.MediaCoding_t.mediaCodingJPEG2000;
+                case MediaCoding.mediaCodingH264_SVC:
+                    return Galrarel.MediaCoding_t.mediaCodingH264_SVC;
+                default:
+                    return Galrarel.MediaCoding_t.mediaCodingH264;
+            }
+        }
+
+        public unsafe static IEvent Convert(Galrarel.bv* pEvent)
+        {
+            return ConvertEvent_(pEvent);
+        }
+
+        public static Galrarel.IRequestParams.QueryMatch_t Convert( QueryMatch queryMatch )
+        {
+            // Unknown match modes fall back to qmAny.
+            switch( queryMatch )
+            {
+            case QueryMatch.qmAny:
+                return Galrarel.IRequestParams.QueryMatch_t.qmAny;
+            case QueryMatch.qmAll:
+                return Galrarel.IRequestParams.QueryMatch_t.qmAll;
+            case QueryMatch.qmExclude:
+                return Galrarel.IRequestParams.QueryMatch_t.qmExclude;
+            case QueryMatch.qmRange:
+                return Galrarel.IRequestParams.QueryMatch_t.qmRange;
+            case QueryMatch.qmGreater:
+                return Galrarel.IRequestParams.QueryMatch_t.qmGreater;
+            case QueryMatch.qmLess:
+                return Galrarel.IRequestParams.QueryMatch_t.qmLess;
+            default:
+                return Galrarel.IRequestParams.QueryMatch_t.qmAny;
+            }
+        }
+
+        public unsafe static Galrarel.AbsolutePtz_t* Convert( Galrarel.AbsolutePtz_t* a, Point3D sdkPosition )
+        {
+            // The double coordinates are narrowed to float, so precision beyond float range is
+            // lost. The caller owns the memory at a, and the same pointer is returned for
+            // chaining.
+            Module1.kab( a, ( float )sdkPosition.X, ( float )sdkPosition.Y, ( float )sdkPosition.Z );
+
+            return a;
+        }
+
+        public unsafe static Galrarel.RelativeGraphicRect_t* Convert( Galrarel.RelativeGraphicRect_t* a, RectangleF sdkRect )
+        {
+            // The native setter takes top, bottom, left, right in that order, not the X, Y, width,
+            // height of RectangleF.
+            Module1.kaa( a, sdkRect.Top, sdkRect.Bottom, sdkRect.Left, sdkRect.Right );
+
+            return a;
+        }
+
+        public unsafe static Galrarel.GraphicRect_t* Convert(Galrarel.GraphicRect_t* a, Rectangle sysRect)
+        {
+            // The casts to ushort are unchecked, so negative or over-65535 edges wrap; for
+            // example, -1 becomes 65535. Arguments go in top, bottom, left, right order.
+            Module1.jzx( a, ( ushort )sysRect.Top, ( ushort )sysRect.Bottom, ( ushort )sysRect.Left, ( ushort )sysRect.Right );
+
+            return a;
+        }
+
+        public static uint ConvertOverlay(Overlay sdkOverlay)
+        {
+            // Native overlay bits are Text 1, Stream 2, Confidence 4, Alarm 8, MoGrid 16, MoPath
+            // 32 and PTZ 64. For example, Text plus Alarm gives 9.
+            uint flags = 0U;
+            flags |= (uint) (((sdkOverlay & Overlay.Overlay_Text) == 0) ? 0 : 1);
+            if ((sdkOverlay & Overlay.Overlay_Stream) != 0)
+                flags |= 2U;
+            if ((sdkOverlay & Overlay.Overlay_Confidence) != 0)
+                flags |= 4U;
+            if ((sdkOverlay & Overlay.Overlay_Alarm) != 0)
+                flags |= 8U;
+            if ((sdkOverlay & Overlay.Overlay_MoGrid) != 0)
+                flags |= 16U;
+            if ((sdkOverlay & Overlay.Overlay_MoPath) != 0)
+                flags |= 32U;
+            if ((sdkOverlay & Overlay.Overlay_PTZ) != 0)
+                flags |= 64U;
+            return flags;
+        }
+
+        public static Overlay ConvertOverlay(uint sysOverlay)
+        {
+            // This is the inverse of the mapping above. Native bits above 64 are ignored.
+            Overlay flags = 0U;
+            flags |= (Overlay) (((sysOverlay & 1U) == 0U) ? 0 : 1);
+            if (((int) sysOverlay & 2) != 0)
+                flags |= Overlay.Overlay_Stream;
+            if (((int) sysOverlay & 4) != 0)
+                flags |= Overlay.Overlay_Confidence;
+            if (((int) sysOverlay & 8) != 0)
+                flags |= Overlay.Overlay_Alarm;
+            if (((int) sysOverlay & 16) != 0)
+                flags |= Overlay.Overlay_MoGrid;
+            if (((int) sysOverlay & 32) != 0)
+                flags |= Overlay.Overlay_MoPath;
+            if (((int) sysOverlay & 64) != 0)
+                flags |= Overlay.Overlay_PTZ;
+            return flags;
+        }
+
+        public static uint ConvertBackupStateFlags(BackupStateFlags sdkBackupStateFlags)
+        {
+            // Native backup bits are isExtending 1, isProcessing 2, isStopping 4, isAutomatic 8
+            // and isCancelled 32; bit 16 is not produced. For example, processing plus cancelled
+            // gives 34.
+            uint flags = 0U;
+            flags |= (uint) (((sdkBackupStateFlags & BackupStateFlags.BackupStateFlag_isExtending) == 0) ? 0 : 1);
+            if ((sdkBackupStateFlags & BackupStateFlags.BackupStateFlag_isProcessing) != 0)
+                flags |= 2U;
+            if ((sdkBackupStateFlags & BackupStateFlags.BackupStateFlag_isStopping) != 0)
+                flags |= 4U;
+            if ((sdkBackupStateFlags & BackupStateFlags.BackupStateFlag_isCancelled) != 0)
+                flags |= 32U;
+            if ((sdkBackupStateFlags & BackupStateFlags.BackupStateFlag_isAutomatic) != 0)
+                flags |= 8U;
+            return flags;
+        }
+
+        public static BackupStateFlags ConvertBackupStateFlags(uint sysBackupStateFlags)
+        {
+            // This uses the same bit layout as above. Native bit 16 and bits above 32 are ignored.
+            BackupStateFlags flags = 0U;
+            flags |= (BackupStateFlags) (((sysBackupStateFlags & 1U) == 0U) ? 0 : 1);
+            if (((int) sysBackupStateFlags & 2) != 0)
+                flags |= BackupStateFlags.BackupStateFlag_isProcessing;
+            if (((int) sysBackupStateFlags & 4) != 0)
+                flags |= BackupStateFlags.BackupStateFlag_isStopping;
+            if (((int) sysBackupStateFlags & 32) != 0)
+                flags |= BackupStateFlags.BackupStateFlag_isCancelled;
+            if (((int) sysBackupStateFlags & 8) != 0)
+                flags |= BackupStateFlags.BackupStateFlag_isAutomatic;
+            return flags;
+        }
+
+        public static PtzCapapabilities ConvertPtzCapabilities(uint sysPtzCapabilities)
+        {
+            // Native bits 1 through 131072 map one-for-one onto the capabilities in the order
+            // listed. For example, 2 plus 128 gives ContinuousPan and AbsolutePosition. Bits above
+            // 131072 are dropped.
+            PtzCapapabilities flags = 0U;
+            flags |= (PtzCapapabilities) (((sysPtzCapabilities & 1U) == 0U) ? 0 : 1);
+            if (((int) sysPtzCapabilities & 2) != 0)
+                flags |= PtzCapapabilities.PTZCap_ContinuousPan;
+            if (((int) sysPtzCapabilities & 4) != 0)
+                flags |= PtzCapapabilities.PTZCap_ContinuousTilt;
+            if (((int) sysPtzCapabilities & 8) != 0)
+                flags |= PtzCapapabilities.PTZCap_ContinuousZoom;
+            if (((int) sysPtzCapabilities & 16) != 0)
+                flags |= PtzCapapabilities.PTZCap_ContinuousFocus;
+            if (((int) sysPtzCapabilities & 32) != 0)
+                flags |= PtzCapapabilities.PTZCap_ContinuousIris;
+            if (((int) sysPtzCapabilities & 64) != 0)
+                flags |= PtzCapapabilities.PTZCap_AuxiliaryCommand;
+            if (((int) sysPtzCapabilities & 128) != 0)
+                flags |= PtzCapapabilities.PTZCap_AbsolutePosition;
+            if (((int) sysPtzCapabilities & 256) != 0)
+                flags |= PtzCapapabilities.PTZCap_AbsoluteZoom;
+            if (((int) sysPtzCapabilities & 512) != 0)
+                flags |= PtzCapapabilities.PTZCap_AbsoluteFocus;
+            if (((int) sysPtzCapabilities & 1024) != 0)
+                flags |= PtzCapapabilities.PTZCap_AbsoluteIris;
+            if (((int) sysPtzCapabilities & 2048) != 0)
+                flags |= PtzCapapabilities.PTZCap_UsesPresetTokens;
+            if (((int) sysPtzCapabilities & 4096) != 0)
+                flags |= PtzCapapabilities.PTZCap_UsesAuxiliaryTokens;
+            if (((int) sysPtzCapabilities & 8192) != 0)
+                flags |= PtzCapapabilities.PTZCap_PresetFreeze;
+            if (((int) sysPtzCapabilities & 16384) != 0)
+                flags |= PtzCapapabilities.PTZCap_Home;
+            if (((int) sysPtzCapabilities & 32768) != 0)
+                flags |= PtzCapapabilities.PTZCap_DeviceStop;
+            if (((int) sysPtzCapabilities & 65536) != 0)
+                flags |= PtzCapapabilities.PTZCap_DeviceStatusPosition;
+            if (((int) sysPtzCapabilities & 131072) != 0)
+                flags |= PtzCapapabilities.PTZCap_DeviceStatusMoveStatus;
+            return flags;
+        }
+
+        #endregion
+
+        private static Galrarel.IDateTime.Month_t ConvertMonth_(int month)
+        {
+            // Input is 1-based (1 is January). Any out-of-range number, including 0, silently
+            // becomes January.
+            switch (month)
+            {
+            case 1:
+                return Galrarel.IDateTime.Month_t.January;
+            case 2:
+                return Galrarel.IDateTime.Month_t.February;
+            case 3:
+                return Galrarel.IDateTime.Month_t.March;
+            case 4:
+                return Galrarel.IDateTime.Month_t.April;
+            case 5:
+                return Galrarel.IDateTime.Month_t.May;
+            case 6:
+                return Galrarel.IDateTime.Month_t.June;
+            case 7:
+                return Galrarel.IDateTime.Month_t.July;
+            case 8:
+                return Galrarel.IDateTime.Month_t.August;
+            case 9:
+                return Galrarel.IDateTime.Month_t.September;
+            case 10:
+                return Galrarel.IDateTime.Month_t.October;
+            case 11:
+                return Galrarel.IDateTime.Month_t.November;
+            case 12:
+                return Galrarel.IDateTime.Month_t.December;
+            default:
+                return Galrarel.IDateTime.Month_t.January;
+            }
+        }
+        private static int ConvertMonth_(Galrarel.IDateTime.Month_t month)
+        {
+            // Returns 1 to 12. An unknown native value returns 0, which is outside that range, so
+            // callers can detect it.
+            switch (month)
+            {
+            case Galrarel.IDateTime.Month_t.January:
+                return 1;
+            case Galrarel.IDateTime.Month_t.February:
+                return 2;
+            case Galrarel.IDateTime.Month_t.March:
+                return 3;
+            case Galrarel.IDateTime.Month_t.April:
+                return 4;
+            case Galrarel.IDateTime.Month_t.May:
+                return 5;
+            case Galrarel.IDateTime.Month_t.June:
+                return 6;
+            case Galrarel.IDateTime.Month_t.July:
+                return 7;
+            case Galrarel.IDateTime.Month_t.August:
+                return 8;
+            case Galrarel.IDateTime.Month_t.September:
+                return 9;
+            case Galrarel.IDateTime.Month_t.October:
+                return 10;
+            case Galrarel.IDateTime.Month_t.November:
+                return 11;
+            case Galrarel.IDateTime.Month_t.December:
+                return 12;
+            default:
+                return 0;
+            }
+        }
+
+        // Private constructor to make sure this class is not instantiated
+
+        private Helper()
+        {
+        }
+#pragma warning restore IDE0060 // Remove unused parameter
+    }
+} // namespace TorreVio
