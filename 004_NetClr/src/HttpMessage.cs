@@ -13,6 +13,15 @@ namespace NetClr
         protected readonly unsafe EagleClr.ac m_pHttpMessage;
         #endregion
 
+        #region Constructors
+        internal HttpMessage(
+            EagleClr.ac pHttpMessage
+            )
+        {
+            m_pHttpMessage = pHttpMessage;
+        }
+        #endregion
+
         #region Interface Methods
         public unsafe HttpVersion HttpVersion {
             set
