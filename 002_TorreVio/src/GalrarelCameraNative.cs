@@ -4,7 +4,7 @@ namespace TorreVio
 {
     #region AlarmCbProxy
     /// <summary>Callback proxy for alarm updates</summary>
-    internal class AlarmCbProxy : IDisposable
+    internal class AlarmCbProxy : IDisposable, Galrarel.IAlarmCallback
     {
         #region Private Data
         /// <summary>Handle on parent alarm</summary>

@@ -8,7 +8,7 @@ namespace TorreVio
     /// Forwards native callbacks to the parent through a weak reference, so this proxy never keeps
     /// the control center alive.
     /// </summary>
-    internal class GalrarelControlCenterCbProxy : IDisposable
+    internal class GalrarelControlCenterCbProxy : IDisposable, Galrarel.IClientCallback
     {
         WeakReference m_parent;
 
@@ -17,7 +17,7 @@ namespace TorreVio
             m_parent = new WeakReference(pParent);
         }
 
-        public unsafe void HandleNvrListAddEvent(std.cc* nvrUuid)
+        public unsafe void HandleNvrListAddEvent(std.cc nvrUuid)
         {
             // Target is read once into a local, so the parent cannot be collected between the null
             // check and the call. Events that arrive after collection are dropped.
@@ -28,7 +28,7 @@ namespace TorreVio
             }
         }
 
-        public unsafe void HandleFileArchiveListAddEvent(std.cc* nvrUuid, std.cc* dataStoreUuid)
+        public unsafe void HandleFileArchiveListAddEvent(std.cc nvrUuid, std.cc dataStoreUuid)
         {
             GalrarelControlCenter galrarelControlCenter = m_parent.Target as GalrarelControlCenter;
             if (galrarelControlCenter != null)

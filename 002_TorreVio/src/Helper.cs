@@ -304,11 +304,11 @@ namespace TorreVio
         {
             uint flags_1 = 0;
 
-            // Pan maps to bit 1 and tilt to bit 2, so pan plus tilt gives 3. Any other movement
-            // bits are dropped.
-            flags_1 |= (uint)(((movement & PtzMovement.ptzMovementPan) == 0) ? 0 : 1);
+            // PanTilt maps to bit 1 and Zoom to bit 2, so both give 3. Any other movement bits are
+            // dropped.
+            flags_1 |= (uint)(((movement & PtzMovement.PanTilt) == 0) ? 0 : 1);
 
-            if ((movement & PtzMovement.ptzMovementTilt) != 0)
+            if ((movement & PtzMovement.Zoom) != 0)
                 flags_1 |= 2;
 
             return flags_1;
@@ -354,20 +354,18 @@ namespace TorreVio
 
         public static PixelFormat Convert(Galrarel.IFrameImageRaw.PixelFormat_t sysFrameType)
         {
-            // Unknown native formats fall back to BGRx instead of failing, so callers cannot tell
-            // a fallback from a real BGRx frame.
+            // Unknown native formats fall back to RGB32 (native BGRx) instead of failing, so callers
+            // cannot tell a fallback from a real BGRx frame.
             switch (sysFrameType)
             {
                 case Galrarel.IFrameImageRaw.PixelFormat_t.BGRx:
-                    return PixelFormat.PixelFormat_BGRx;
+                    return PixelFormat.RGB32;
                 case Galrarel.IFrameImageRaw.PixelFormat_t.BGR:
-                    return PixelFormat.PixelFormat_BGR;
-                case Galrarel.IFrameImageRaw.PixelFormat_t.XL1E5:
-                    return PixelFormat.PixelFormat_XL1E5;
+                    return PixelFormat.RGB24;
                 case Galrarel.IFrameImageRaw.PixelFormat_t.Y8:
-                    return PixelFormat.PixelFormat_Y8;
+                    return PixelFormat.Gray8;
                 default:
-                    return PixelFormat.PixelFormat_BGRx;
+                    return PixelFormat.RGB32;
             }
         }
 
@@ -377,13 +375,11 @@ namespace TorreVio
             // conversion.
             switch(sdkFrameType)
             {
-                case PixelFormat.PixelFormat_BGRx:
+                case PixelFormat.RGB32:
                     return Galrarel.IFrameImageRaw.PixelFormat_t.BGRx;
-                case PixelFormat.PixelFormat_BGR:
+                case PixelFormat.RGB24:
                     return Galrarel.IFrameImageRaw.PixelFormat_t.BGR;
-                case PixelFormat.PixelFormat_XL1E5:
-                    return Galrarel.IFrameImageRaw.PixelFormat_t.XL1E5;
-                case PixelFormat.PixelFormat_Y8:
+                case PixelFormat.Gray8:
                     return Galrarel.IFrameImageRaw.PixelFormat_t.Y8;
                 default:
                     return Galrarel.IFrameImageRaw.PixelFormat_t.BGRx;
@@ -396,15 +392,11 @@ namespace TorreVio
             switch (sysMediaCoding)
             {
                 case Galrarel.MediaCoding_t.mediaCodingH264:
-                    return MediaCoding.mediaCodingH264;
+                    return MediaCoding.H264;
                 case Galrarel.MediaCoding_t.mediaCodingJFIF:
-                    return MediaCoding.mediaCodingJFIF;
-                case Galrarel.MediaCoding_t.mediaCodingJPEG2000:
-                    return MediaCoding.mediaCodingJPEG2000;
-                case Galrarel.MediaCoding_t.mediaCodingH264_SVC:
-                    return MediaCoding.mediaCodingH264_SVC;
+                    return MediaCoding.Jpeg;
                 default:
-                    return MediaCoding.mediaCodingH264;
+                    return MediaCoding.H264;
             }
         }
         
@@ -413,20 +405,16 @@ namespace TorreVio
             // Unrecognised managed codings are sent to the engine as H264.
             switch (sdkMediaCoding)
             {
-                case MediaCoding.mediaCodingH264:
+                case MediaCoding.H264:
                     return Galrarel.MediaCoding_t.mediaCodingH264;
-                case MediaCoding.mediaCodingJFIF:
+                case MediaCoding.Jpeg:
                     return Galrarel.MediaCoding_t.mediaCodingJFIF;
-                case MediaCoding.mediaCodingJPEG2000:
-                    return Galrarel.MediaCoding_t.mediaCodingJPEG2000;
-                case MediaCoding.mediaCodingH264_SVC:
-                    return Galrarel.MediaCoding_t.mediaCodingH264_SVC;
                 default:
                     return Galrarel.MediaCoding_t.mediaCodingH264;
             }
         }
 
-        public unsafe static IEvent Convert(Galrarel.bv* pEvent)
+        public unsafe static IEvent Convert(Galrarel.bv pEvent)
         {
             return ConvertEvent_(pEvent);
         }
@@ -436,17 +424,9 @@ namespace TorreVio
             // Unknown match modes fall back to qmAny.
             switch( queryMatch )
             {
-            case QueryMatch.qmAny:
-                return Galrarel.IRequestParams.QueryMatch_t.qmAny;
-            case QueryMatch.qmAll:
-                return Galrarel.IRequestParams.QueryMatch_t.qmAll;
-            case QueryMatch.qmExclude:
-                return Galrarel.IRequestParams.QueryMatch_t.qmExclude;
-            case QueryMatch.qmRange:
-                return Galrarel.IRequestParams.QueryMatch_t.qmRange;
-            case QueryMatch.qmGreater:
+            case QueryMatch.Greater:
                 return Galrarel.IRequestParams.QueryMatch_t.qmGreater;
-            case QueryMatch.qmLess:
+            case QueryMatch.Less:
                 return Galrarel.IRequestParams.QueryMatch_t.qmLess;
             default:
                 return Galrarel.IRequestParams.QueryMatch_t.qmAny;
@@ -483,21 +463,22 @@ namespace TorreVio
 
         public static uint ConvertOverlay(Overlay sdkOverlay)
         {
-            // Native overlay bits are Text 1, Stream 2, Confidence 4, Alarm 8, MoGrid 16, MoPath
-            // 32 and PTZ 64. For example, Text plus Alarm gives 9.
+            // Native overlay bits are DeviceName 1, CameraLocation 2, ImageTime 4, RecordingSymbol
+            // 8, Motion 16, LicensePlate 32 and Analytics 64. For example, DeviceName plus
+            // RecordingSymbol gives 9.
             uint flags = 0U;
-            flags |= (uint) (((sdkOverlay & Overlay.Overlay_Text) == 0) ? 0 : 1);
-            if ((sdkOverlay & Overlay.Overlay_Stream) != 0)
+            flags |= (uint) (((sdkOverlay & Overlay.DeviceName) == 0) ? 0 : 1);
+            if ((sdkOverlay & Overlay.CameraLocation) != 0)
                 flags |= 2U;
-            if ((sdkOverlay & Overlay.Overlay_Confidence) != 0)
+            if ((sdkOverlay & Overlay.ImageTime) != 0)
                 flags |= 4U;
-            if ((sdkOverlay & Overlay.Overlay_Alarm) != 0)
+            if ((sdkOverlay & Overlay.RecordingSymbol) != 0)
                 flags |= 8U;
-            if ((sdkOverlay & Overlay.Overlay_MoGrid) != 0)
+            if ((sdkOverlay & Overlay.Motion) != 0)
                 flags |= 16U;
-            if ((sdkOverlay & Overlay.Overlay_MoPath) != 0)
+            if ((sdkOverlay & Overlay.LicensePlate) != 0)
                 flags |= 32U;
-            if ((sdkOverlay & Overlay.Overlay_PTZ) != 0)
+            if ((sdkOverlay & Overlay.Analytics) != 0)
                 flags |= 64U;
             return flags;
         }
@@ -508,17 +489,17 @@ namespace TorreVio
             Overlay flags = 0U;
             flags |= (Overlay) (((sysOverlay & 1U) == 0U) ? 0 : 1);
             if (((int) sysOverlay & 2) != 0)
-                flags |= Overlay.Overlay_Stream;
+                flags |= Overlay.CameraLocation;
             if (((int) sysOverlay & 4) != 0)
-                flags |= Overlay.Overlay_Confidence;
+                flags |= Overlay.ImageTime;
             if (((int) sysOverlay & 8) != 0)
-                flags |= Overlay.Overlay_Alarm;
+                flags |= Overlay.RecordingSymbol;
             if (((int) sysOverlay & 16) != 0)
-                flags |= Overlay.Overlay_MoGrid;
+                flags |= Overlay.Motion;
             if (((int) sysOverlay & 32) != 0)
-                flags |= Overlay.Overlay_MoPath;
+                flags |= Overlay.LicensePlate;
             if (((int) sysOverlay & 64) != 0)
-                flags |= Overlay.Overlay_PTZ;
+                flags |= Overlay.Analytics;
             return flags;
         }
 
@@ -559,44 +540,44 @@ namespace TorreVio
         public static PtzCapapabilities ConvertPtzCapabilities(uint sysPtzCapabilities)
         {
             // Native bits 1 through 131072 map one-for-one onto the capabilities in the order
-            // listed. For example, 2 plus 128 gives ContinuousPan and AbsolutePosition. Bits above
+            // listed. For example, 2 plus 128 gives HasFocusControl and HasPatterns. Bits above
             // 131072 are dropped.
             PtzCapapabilities flags = 0U;
             flags |= (PtzCapapabilities) (((sysPtzCapabilities & 1U) == 0U) ? 0 : 1);
             if (((int) sysPtzCapabilities & 2) != 0)
-                flags |= PtzCapapabilities.PTZCap_ContinuousPan;
+                flags |= PtzCapapabilities.HasFocusControl;
             if (((int) sysPtzCapabilities & 4) != 0)
-                flags |= PtzCapapabilities.PTZCap_ContinuousTilt;
+                flags |= PtzCapapabilities.HasFocusDiscrete;
             if (((int) sysPtzCapabilities & 8) != 0)
-                flags |= PtzCapapabilities.PTZCap_ContinuousZoom;
+                flags |= PtzCapapabilities.HasZoomControl;
             if (((int) sysPtzCapabilities & 16) != 0)
-                flags |= PtzCapapabilities.PTZCap_ContinuousFocus;
+                flags |= PtzCapapabilities.HasPanTilt;
             if (((int) sysPtzCapabilities & 32) != 0)
-                flags |= PtzCapapabilities.PTZCap_ContinuousIris;
+                flags |= PtzCapapabilities.HasSimPanTilt;
             if (((int) sysPtzCapabilities & 64) != 0)
-                flags |= PtzCapapabilities.PTZCap_AuxiliaryCommand;
+                flags |= PtzCapapabilities.HasPresets;
             if (((int) sysPtzCapabilities & 128) != 0)
-                flags |= PtzCapapabilities.PTZCap_AbsolutePosition;
+                flags |= PtzCapapabilities.HasPatterns;
             if (((int) sysPtzCapabilities & 256) != 0)
-                flags |= PtzCapapabilities.PTZCap_AbsoluteZoom;
+                flags |= PtzCapapabilities.HasAux;
             if (((int) sysPtzCapabilities & 512) != 0)
-                flags |= PtzCapapabilities.PTZCap_AbsoluteFocus;
+                flags |= PtzCapapabilities.HasMenu;
             if (((int) sysPtzCapabilities & 1024) != 0)
-                flags |= PtzCapapabilities.PTZCap_AbsoluteIris;
+                flags |= PtzCapapabilities.HasContinuousPanTilt;
             if (((int) sysPtzCapabilities & 2048) != 0)
-                flags |= PtzCapapabilities.PTZCap_UsesPresetTokens;
+                flags |= PtzCapapabilities.HasContinuousZoom;
             if (((int) sysPtzCapabilities & 4096) != 0)
-                flags |= PtzCapapabilities.PTZCap_UsesAuxiliaryTokens;
+                flags |= PtzCapapabilities.HasRelativePanTilt;
             if (((int) sysPtzCapabilities & 8192) != 0)
-                flags |= PtzCapapabilities.PTZCap_PresetFreeze;
+                flags |= PtzCapapabilities.HasRelativeZoom;
             if (((int) sysPtzCapabilities & 16384) != 0)
-                flags |= PtzCapapabilities.PTZCap_Home;
+                flags |= PtzCapapabilities.HasRelativeFovPanTilt;
             if (((int) sysPtzCapabilities & 32768) != 0)
-                flags |= PtzCapapabilities.PTZCap_DeviceStop;
+                flags |= PtzCapapabilities.HasRelativeFovZoom;
             if (((int) sysPtzCapabilities & 65536) != 0)
-                flags |= PtzCapapabilities.PTZCap_DeviceStatusPosition;
+                flags |= PtzCapapabilities.HasAbsolutePanTilt;
             if (((int) sysPtzCapabilities & 131072) != 0)
-                flags |= PtzCapapabilities.PTZCap_DeviceStatusMoveStatus;
+                flags |= PtzCapapabilities.HasAbsoluteZoom;
             return flags;
         }
 

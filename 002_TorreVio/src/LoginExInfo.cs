@@ -11,6 +11,19 @@ namespace TorreVio
     {
         private readonly Owl.avo m_pNativeImpl;
 
+        public LoginExInfo(Galrarel.ILoginExInfo pNative)
+        {
+            m_pNativeImpl = new Owl.avo(pNative);
+        }
+
+        public Galrarel.ILoginExInfo GetNative() => m_pNativeImpl.GetRef();
+
+        public virtual LoginResult Result => Helper.ToLoginResult(m_pNativeImpl.GetRef().Result);
+
+        public virtual string Nonce => m_pNativeImpl.GetRef().Nonce;
+
+        public virtual AuthenticationType AuthenticationTypes => Helper.ToAuthenticationType(m_pNativeImpl.GetRef().AuthenticationTypes);
+
         private void ReleaseManaged()
         {
         }

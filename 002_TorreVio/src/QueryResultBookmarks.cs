@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 
@@ -25,6 +26,19 @@ namespace TorreVio
         public virtual QueryResultType Type
         {
             get { return QueryResultType.Bookmarks; }
+        }
+
+        public virtual List<IBookmark> Results
+        {
+            get
+            {
+                List<IBookmark> result = new List<IBookmark>();
+                foreach (Galrarel.IBookmark bookmark in m_pNativeQueryResult.GetRef().Results)
+                {
+                    result.Add(new Bookmark(bookmark));
+                }
+                return result;
+            }
         }
 
         #endregion // IQueryResultBookmarks members

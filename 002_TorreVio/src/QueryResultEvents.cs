@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 
@@ -24,6 +25,22 @@ namespace TorreVio
         public virtual QueryResultType Type
         {
             get { return QueryResultType.Events; }
+        }
+
+        public virtual List<IQueryResultEvents.Result> Results
+        {
+            get
+            {
+                List<IQueryResultEvents.Result> result = new List<IQueryResultEvents.Result>();
+                foreach (Galrarel.IQueryResultEvents.Result_t item in m_pNativeQueryResult.GetRef().Results)
+                {
+                    IQueryResultEvents.Result converted;
+                    converted.originalEvent = Helper.Convert(item.originalEvent);
+                    converted.linkedEvent = Helper.Convert(item.linkedEvent);
+                    result.Add(converted);
+                }
+                return result;
+            }
         }
 
         #endregion // IQueryResultEvents members

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 
@@ -22,6 +23,19 @@ namespace TorreVio
         {
             // A constant for this class, so it always matches the result interface implemented.
             get { return QueryResultType.Transactions; }
+        }
+
+        public virtual List<ITransaction> Results
+        {
+            get
+            {
+                List<ITransaction> result = new List<ITransaction>();
+                foreach (Galrarel.ITransaction transaction in m_pNativeQueryResult.GetRef().Results)
+                {
+                    result.Add(new Transaction(transaction));
+                }
+                return result;
+            }
         }
 
         #endregion // IQueryResultTransactions members

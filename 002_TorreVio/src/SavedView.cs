@@ -12,7 +12,7 @@ namespace TorreVio
     //-----------------------------------------------------------------------------
     // SavedViewCbProxy class
     //-----------------------------------------------------------------------------
-    internal /*internal interface*/ class SavedViewCbProxy : IDisposable
+    internal /*internal interface*/ class SavedViewCbProxy : IDisposable, Galrarel.ISavedViewCallback
     {
         /// <summary>
         /// Weak, so a pending native callback registration does not keep the SavedView from being

@@ -11,6 +11,24 @@ namespace TorreVio
     {
         private readonly Owl.awt m_pNativeSmtpSettings;
 
+        public virtual string ServerAddress => m_pNativeSmtpSettings.GetRef().ServerAddress;
+
+        public virtual string Username => m_pNativeSmtpSettings.GetRef().Username;
+
+        public virtual string Password => m_pNativeSmtpSettings.GetRef().Password;
+
+        public virtual string SenderAddress => m_pNativeSmtpSettings.GetRef().SenderAddress;
+
+        public virtual string SenderName => m_pNativeSmtpSettings.GetRef().SenderName;
+
+        public virtual uint TimeoutPeriod => m_pNativeSmtpSettings.GetRef().TimeoutPeriod;
+
+        public virtual uint ServerPort => m_pNativeSmtpSettings.GetRef().ServerPort;
+
+        public virtual bool NeedsAuthentication => m_pNativeSmtpSettings.GetRef().NeedsAuthentication;
+
+        public virtual bool UsesSSL => m_pNativeSmtpSettings.GetRef().UsesSSL;
+
         private void ReleaseManaged()
         {
         }

@@ -13,7 +13,7 @@ namespace TorreVio
     /// Receives native stream callbacks for a Stream and forwards them to it. It holds only a weak
     /// reference, so the native side does not keep the Stream alive through this proxy.
     /// </summary>
-    internal class StreamCbProxy : IDisposable
+    internal class StreamCbProxy : IDisposable, Galrarel.IStreamCallback
     {
         public StreamCbProxy(Stream pParent)
         {
@@ -239,7 +239,7 @@ namespace TorreVio
 
         protected StreamCbProxy m_pCbProxy;
 
-        protected abstract unsafe void SetupPrivateImpl_(Galrarel.NativeStream* pStream);
+        protected abstract unsafe void SetupPrivateImpl_(Galrarel.NativeStream pStream);
 
         protected unsafe StreamNativeImpl* m_pNativeImpl;
     }
@@ -247,7 +247,7 @@ namespace TorreVio
     /// <summary>
     /// Same weak-reference forwarding as StreamCbProxy, for info and time changes of a StreamGroup.
     /// </summary>
-    internal class StreamGroupCbProxy : IDisposable
+    internal class StreamGroupCbProxy : IDisposable, Galrarel.IStreamGroupCallback
     {
         public StreamGroupCbProxy(StreamGroup pParent)
         {
@@ -409,7 +409,7 @@ namespace TorreVio
         private unsafe StreamGroupNativeImpl* m_pNativeImpl;
     }
 
-    internal class ExportCbProxy : IDisposable
+    internal class ExportCbProxy : IDisposable, Galrarel.IExportCallback
     {
         public ExportCbProxy(Export pParent)
         {
@@ -538,7 +538,7 @@ namespace TorreVio
     /// Forwards backup progress callbacks. The callback carries no data, so subscribers must query
     /// the Backup for its current progress.
     /// </summary>
-    internal class BackupCbProxy : IDisposable
+    internal class BackupCbProxy : IDisposable, Galrarel.IBackupCallback
     {
         public BackupCbProxy(Backup pParent)
         {
@@ -750,7 +750,7 @@ namespace TorreVio
         private delegate void RaiseNewEventDelegate_(IEvent newEvent);
     }
 
-    internal class QueryCbProxy : IDisposable
+    internal class QueryCbProxy : IDisposable, Galrarel.IQueryCallback
     {
         public QueryCbProxy(Query pParent)
         {
@@ -878,11 +878,11 @@ namespace TorreVio
 
         /// <summary>
         /// State and Error are set on the callback thread before the raise is posted. Handlers of
-        /// ErrorOccurred therefore already see ESTATE_Error and the converted error when they run.
+        /// ErrorOccurred therefore already see Failure and the converted error when they run.
         /// </summary>
         public void HandleQueryErrorEvent(MidalinError_t error)
         {
-            m_queryState = QueryState.ESTATE_Error;
+            m_queryState = QueryState.Failure;
             m_error = Helper.ToMidalinError(error);
             // MethodInvoker and VoidHandler are both parameterless. Either one can be posted
             // without an argument array.
@@ -933,7 +933,7 @@ namespace TorreVio
         protected List<IQueryResult> m_currentResults;
     }
 
-    internal class BookmarkCbProxy : IDisposable
+    internal class BookmarkCbProxy : IDisposable, Galrarel.IBookmarkCallback
     {
         public BookmarkCbProxy(Bookmark pParent)
         {

@@ -13,7 +13,7 @@ namespace TorreVio
     // TextSourceCbProxy class
     //-----------------------------------------------------------------------------
     internal /*internal interface*/ class TextSourceCbProxy
-        : IDisposable
+        : IDisposable, Galrarel.ITextSourceCallback
     {
         /// <summary>
         /// Held weakly so that this proxy, which receives the native callbacks, does not keep its

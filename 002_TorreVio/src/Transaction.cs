@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 
@@ -6,6 +7,34 @@ namespace TorreVio
 {
     internal class Transaction : ITransaction, IDisposable
     {
+        public Transaction(Galrarel.ITransaction pNative)
+        {
+            m_pNativeTransaction = new Owl.asz(pNative);
+        }
+
+        public virtual uint TransactionId => m_pNativeTransaction.GetRef().TransactionId;
+
+        public virtual string TextSourceId => m_pNativeTransaction.GetRef().TextSourceId;
+
+        public virtual string TextSourceName => m_pNativeTransaction.GetRef().TextSourceName;
+
+        public virtual DateTime TransactionStart => m_pNativeTransaction.GetRef().TransactionStart;
+
+        public virtual DateTime TransactionEnd => m_pNativeTransaction.GetRef().TransactionEnd;
+
+        public virtual List<ITransactionLine> Lines
+        {
+            get
+            {
+                List<ITransactionLine> result = new List<ITransactionLine>();
+                foreach (Galrarel.ITransactionLine line in m_pNativeTransaction.GetRef().Lines)
+                {
+                    result.Add(new TransactionLine(line));
+                }
+                return result;
+            }
+        }
+
         private void ReleaseManaged()
         {
         }

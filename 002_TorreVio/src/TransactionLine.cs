@@ -11,6 +11,15 @@ namespace TorreVio
     {
         protected readonly Owl.axp m_pNativeTransactionLine;
 
+        public TransactionLine(Galrarel.ITransactionLine pNative)
+        {
+            m_pNativeTransactionLine = new Owl.axp(pNative);
+        }
+
+        public virtual string Text => m_pNativeTransactionLine.GetRef().Text;
+
+        public virtual DateTime Timestamp => m_pNativeTransactionLine.GetRef().Timestamp;
+
         private void ReleaseManaged()
         {
         }

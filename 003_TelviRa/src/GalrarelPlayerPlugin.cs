@@ -328,7 +328,7 @@ namespace TelviRa
 
                 LoginResult result = _nvr.Login(loginDetails.Username, loginDetails.Password);
 
-                if (result != LoginResult.Ok)
+                if (result != LoginResult.Successful)
                 {
                     System.Windows.Forms.MessageBox.Show(string.Format("Error logging into NVR at {0} (IP: [{1}]) with username {2}", loginDetails.ServerHost, ipEndpoint.Address, loginDetails.Username), "Error", System.Windows.Forms.MessageBoxButtons.OK);
                     return false;
@@ -367,7 +367,7 @@ namespace TelviRa
             {
                 case PlaybackMode.Live:
                     break;
-                case PlaybackMode.Playback:
+                case PlaybackMode.Recorded:
                     {
                         if (startTime == null || endTime == null)
                         {
@@ -426,28 +426,28 @@ namespace TelviRa
             switch (panTilt)
             {
                 case PanTiltType.Right:
-                    selectedCameraPtz.MovePanTilt(PanTiltDirection.TiltDownRight, 0.50f);
+                    selectedCameraPtz.MovePanTilt(PanTiltDirection.Right, 0.50f);
                     break;
                 case PanTiltType.Up:
-                    selectedCameraPtz.MovePanTilt(PanTiltDirection.TiltUp, 0.50f);
+                    selectedCameraPtz.MovePanTilt(PanTiltDirection.Up, 0.50f);
                     break;
                 case PanTiltType.UpRight:
-                    selectedCameraPtz.MovePanTilt(PanTiltDirection.TiltUpRight, 0.50f);
+                    selectedCameraPtz.MovePanTilt(PanTiltDirection.UpRight, 0.50f);
                     break;
                 case PanTiltType.Down:
-                    selectedCameraPtz.MovePanTilt(PanTiltDirection.TiltDown, 0.50f);
+                    selectedCameraPtz.MovePanTilt(PanTiltDirection.Down, 0.50f);
                     break;
                 case PanTiltType.Left:
-                    selectedCameraPtz.MovePanTilt(PanTiltDirection.TiltDownLeft, 0.50f);
+                    selectedCameraPtz.MovePanTilt(PanTiltDirection.Left, 0.50f);
                     break;
                 case PanTiltType.DownLeft:
-                    selectedCameraPtz.MovePanTilt(PanTiltDirection.TiltUpLeft, 0.50f);
+                    selectedCameraPtz.MovePanTilt(PanTiltDirection.DownLeft, 0.50f);
                     break;
                 case PanTiltType.DownRight:
-                    selectedCameraPtz.MovePanTilt(PanTiltDirection.TiltRight, 0.50f);
+                    selectedCameraPtz.MovePanTilt(PanTiltDirection.DownRight, 0.50f);
                     break;
                 case PanTiltType.UpLeft:
-                    selectedCameraPtz.MovePanTilt(PanTiltDirection.TiltLeft, 0.50f);
+                    selectedCameraPtz.MovePanTilt(PanTiltDirection.UpLeft, 0.50f);
                     break;
                 case PanTiltType.Moving:
                     selectedCameraPtz.StopPanTilt();
@@ -468,7 +468,7 @@ namespace TelviRa
 
         public void Playback(DateTime start, DateTime end)
         {
-            _currPlaybackMode = PlaybackMode.Playback;
+            _currPlaybackMode = PlaybackMode.Recorded;
 
             // Equal start and end are rejected as well, so a clip always spans some time.
             if (start >= end)
@@ -479,7 +479,7 @@ namespace TelviRa
             _recordedStartTime = start;
             _recordedEndTime = end;
 
-            CreateStreamControl(PlaybackMode.Playback, start, end);
+            CreateStreamControl(PlaybackMode.Recorded, start, end);
 
             if (_selectedCamera == null)
             {
@@ -629,7 +629,7 @@ namespace TelviRa
                 TimestampMax = new DateTime(9998, 12, 31),
                 Resolution = _selectedCamera.DefaultImageSize,
                 Timestamp = PlaybackPosition(),
-                TimestampRoundMode = QueryMatch.Nearest,
+                TimestampRoundMode = QueryMatch.Closest,
             };
 
             // A fixed request ID is used for every snapshot query.

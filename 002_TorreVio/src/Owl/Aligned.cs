@@ -12,7 +12,7 @@ namespace Owl
         : IDisposable
     {
         unsafe
-        boost.mutex* pNative;
+        boost.mutex pNative;
 
         unsafe
         private IAutoNativePtrDeleter* m_pDeleter;
@@ -57,6 +57,6 @@ namespace Owl
 
 
         //Native object getter
-        public unsafe boost.mutex* GetRef() => pNative;
+        public unsafe boost.mutex GetRef() => pNative;
     }
 }

@@ -1,0 +1,6 @@
+namespace TorreVio {
+    /// <summary>
+    /// Passed to and from the server by value; no value is named on this side.
+    /// </summary>
+    public enum AlarmAcknowledgePermission {}
+}

@@ -1,0 +1,7 @@
+namespace TorreVio {
+    /// <summary>
+    /// An email message sent through the server's SMTP settings.
+    /// </summary>
+    public interface IEmailMessage {
+    }
+}
