@@ -8,6 +8,7 @@ namespace BackEnd.Tests
 	/// <summary>
 	/// The plug-in's login dialog (job P2's first step), filled in and closed as a user would.
 	/// </summary>
+	[Collection("Sdk")]
 	public class LoginFormTests
 	{
 		private static DialogResult Show(LoginForm form, string button, params string[] typed)

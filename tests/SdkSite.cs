@@ -10,7 +10,8 @@ namespace BackEnd.Tests
 {
 	/// <summary>
 	/// The SDK tests share one control center at a time (the SDK has one invoker per process) and
-	/// one site file, which GALRAREL_SITE points the stand-in NVR at.
+	/// one site file, which GALRAREL_SITE points the stand-in NVR at. Tests that show forms join
+	/// them, as Mono's GDI+ draws text on one thread at a time.
 	/// </summary>
 	[CollectionDefinition("Sdk", DisableParallelization = true)]
 	public class SdkCollection

@@ -10,6 +10,12 @@ namespace Galrarel
 {
     public class IEntityCamera : IEntity
     {
+        /// <summary>
+        /// GDI+ on Mono (libgdiplus) crashes when two threads draw text at once, so frames are drawn
+        /// one at a time.
+        /// </summary>
+        private static readonly object s_drawing = new object();
+
         internal IEntityCamera(string deviceId, string name, string nvrUuid, Size imageSize, bool ptz, DateTime recordedFrom)
             : base(deviceId, name, nvrUuid)
         {
@@ -60,6 +66,7 @@ namespace Galrarel
         public Bitmap DrawFrame(DateTime time)
         {
             var bitmap = new Bitmap(ImageSize.Width, ImageSize.Height);
+            lock (s_drawing)
             using (Graphics graphics = Graphics.FromImage(bitmap))
             using (var font = new Font(FontFamily.GenericSansSerif, Math.Max(8, ImageSize.Height / 16), GraphicsUnit.Pixel))
             {
