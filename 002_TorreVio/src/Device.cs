@@ -11,7 +11,7 @@ namespace TorreVio
     {
         private readonly List<IEntity> m_entities = new List<IEntity>();
 
-        public Device(Nvr pNvr, Galrarel.IDevice pNative)
+        public Device(Galrarel.IDevice pNative)
         {
             Galrarel.IEntityPtz pPtz = pNative.Entities.OfType<Galrarel.IEntityPtz>().FirstOrDefault();
             EntityPtz ptz = pPtz == null ? null : new EntityPtz(pPtz);
@@ -19,7 +19,7 @@ namespace TorreVio
             {
                 if (pEntity is Galrarel.IEntityCamera pCamera)
                 {
-                    m_entities.Add(new EntityCamera(pNvr, pCamera, ptz));
+                    m_entities.Add(new EntityCamera(pCamera, ptz));
                 }
                 else if (pEntity == pPtz)
                 {
@@ -51,15 +51,12 @@ namespace TorreVio
         private readonly Galrarel.IEntityCamera m_pNative;
         private readonly EntityPtz m_ptz;
 
-        public EntityCamera(Nvr pNvr, Galrarel.IEntityCamera pNative, EntityPtz ptz)
+        public EntityCamera(Galrarel.IEntityCamera pNative, EntityPtz ptz)
             : base(pNative)
         {
-            Nvr = pNvr;
             m_pNative = pNative;
             m_ptz = ptz;
         }
-
-        internal Nvr Nvr { get; }
 
         public Galrarel.IEntityCamera GetNative() => m_pNative;
 

@@ -190,18 +190,10 @@ namespace TorreVio
         {
             if (!m_devices.TryGetValue(pDevice, out Device device))
             {
-                device = new Device(this, pDevice);
+                device = new Device(pDevice);
                 m_devices[pDevice] = device;
             }
             return device;
-        }
-
-        /// <summary>
-        /// The wrapper of the native camera with that id, or null.
-        /// </summary>
-        internal EntityCamera FindCamera(string deviceId)
-        {
-            return Devices.SelectMany(d => d.Entities).OfType<EntityCamera>().FirstOrDefault(c => c.DeviceId == deviceId);
         }
 
         public IAudioInStream CreateAudioInStream(IEntityCamera camera, FormatParams @params)
