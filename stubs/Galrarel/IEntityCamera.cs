@@ -84,15 +84,20 @@ namespace Galrarel
         }
 
         /// <summary>
-        /// The frame at time as JPEG, drawn at size.
+        /// The part of the frame at time given as fractions of the image, as JPEG drawn at size.
         /// </summary>
-        public byte[] EncodeFrame(DateTime time, Size size)
+        public byte[] EncodeFrame(DateTime time, Size size, RelativeGraphicRect_t part)
         {
+            var source = RectangleF.FromLTRB(part.left * ImageSize.Width, part.top * ImageSize.Height, part.right * ImageSize.Width, part.bottom * ImageSize.Height);
             using (Bitmap frame = DrawFrame(time))
-            using (var scaled = new Bitmap(frame, size.IsEmpty ? ImageSize : size))
+            using (var output = new Bitmap(size.Width, size.Height))
             using (var stream = new MemoryStream())
             {
-                scaled.Save(stream, ImageFormat.Jpeg);
+                using (Graphics graphics = Graphics.FromImage(output))
+                {
+                    graphics.DrawImage(frame, new Rectangle(Point.Empty, size), source, GraphicsUnit.Pixel);
+                }
+                output.Save(stream, ImageFormat.Jpeg);
                 return stream.ToArray();
             }
         }

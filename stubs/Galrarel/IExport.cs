@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 using System.Text;
 using System.Threading;
@@ -81,7 +80,7 @@ namespace Galrarel
                 {
                     break;
                 }
-                frames.Add(EncodeFrame_(time));
+                frames.Add(m_camera.EncodeFrame(time, m_size, m_rect));
                 Report_(ExportState_t.InProgress, Percent_(frames.Count, times.Count));
             }
             File.WriteAllBytes(m_fileName, Avi.Write(frames, m_size, 1));
@@ -95,23 +94,6 @@ namespace Galrarel
         private static uint Percent_(int written, int total)
         {
             return (uint)Math.Min(99, written * 100 / Math.Max(1, total));
-        }
-
-        private byte[] EncodeFrame_(DateTime time)
-        {
-            Size size = m_camera.ImageSize;
-            var source = RectangleF.FromLTRB(m_rect.left * size.Width, m_rect.top * size.Height, m_rect.right * size.Width, m_rect.bottom * size.Height);
-            using (Bitmap frame = m_camera.DrawFrame(time))
-            using (var output = new Bitmap(m_size.Width, m_size.Height))
-            using (var stream = new MemoryStream())
-            {
-                using (Graphics graphics = Graphics.FromImage(output))
-                {
-                    graphics.DrawImage(frame, new Rectangle(Point.Empty, m_size), source, GraphicsUnit.Pixel);
-                }
-                output.Save(stream, ImageFormat.Jpeg);
-                return stream.ToArray();
-            }
         }
 
         private unsafe void Report_(ExportState_t state, uint percent)

@@ -73,7 +73,8 @@ namespace Galrarel
                     time = requestParams.Live ? camera.FindFrame(DateTime.UtcNow, IRequestParams.QueryMatch_t.qmAny, DateTime.MinValue, DateTime.MaxValue)
                         : camera.FindFrame(requestParams.Timestamp, requestParams.TimestampRoundMode, requestParams.TimestampMin, requestParams.TimestampMax);
                 }
-                IFrame frame = time == null ? null : new IFrame(MediaCoding_t.mediaCodingJFIF, time.Value, camera.EncodeFrame(time.Value, requestParams.Resolution));
+                IFrame frame = time == null ? null : new IFrame(MediaCoding_t.mediaCodingJFIF, time.Value, camera.EncodeFrame(time.Value,
+                    requestParams.Resolution.IsEmpty ? camera.ImageSize : requestParams.Resolution, new RelativeGraphicRect_t { right = 1, bottom = 1 }));
                 Interlocked.Decrement(ref m_outstanding);
                 m_callback?.HandleRequestResult(requestId, frame == null ? MidalinError_t.NotFound : MidalinError_t.Success, frame);
             });
