@@ -72,15 +72,16 @@ namespace TelviRa
             _viewerPanel?.EndStreaming();
             _viewerPanel = null;
 
-            _controlCenter?.Dispose();
-            _streamGroup?.Dispose();
-            _streamWindow?.Dispose();
+            CleanupCurrentSdkInstance();
         }
 
         public void ExportClip(string fileName)
         {
-            // The export runs off the calling thread while the progress dialog below is shown on
-            // it; the loop polls the dialog, so a closed dialog cancels the export.
+            // The export runs off the calling thread while the progress dialog, shown first, stays
+            // on it; the loop polls the dialog, so a closed dialog cancels the export.
+            _exportProgressDialog = new ExportProgressDialog();
+            _exportProgressDialog.Show();
+
             Task.Run(async () =>
             {
                 var exportParams = new ExportParamsAvi
@@ -123,10 +124,16 @@ namespace TelviRa
                     });
                     exportInf.Dispose();
                 }
+                else
+                {
+                    _exportProgressDialog?.Dispatcher.Invoke(() =>
+                    {
+                        _exportProgressDialog.Close();
+                        _exportProgressDialog = null;
+                    });
+                    System.Windows.Forms.MessageBox.Show("Error exporting clip.", "Export Error", System.Windows.Forms.MessageBoxButtons.OK);
+                }
             });
-
-            _exportProgressDialog = new ExportProgressDialog();
-            _exportProgressDialog.Show();
         }
 
         private void ExportInf_ProgressChanged(ExportState state, ExportProgress progress)
@@ -202,6 +209,7 @@ namespace TelviRa
 
                 if (!_nvr.HasDevices)
                 {
+                    SaveUserCredentials(this, new SaveUserCredentialsEventArgs() { UserCredentials = _userCredentials });
                     return cameras.ToArray();
                 }
 
@@ -359,8 +367,10 @@ namespace TelviRa
 
         private void CreateStreamControl(PlaybackMode playbackMode, DateTime? startTime = null, DateTime? endTime = null)
         {
-            // A new stream group is created on every Live or Playback call, replacing the previous
-            // one.
+            // A new stream group is created on every Live or Playback call; the previous group and
+            // its stream window are disposed first.
+            _streamWindow?.Dispose();
+            _streamGroup?.Dispose();
             _streamGroup = _controlCenter.CreateStreamGroup(playbackMode);
 
             switch (playbackMode)
@@ -592,6 +602,7 @@ namespace TelviRa
             _viewerPanel.MouseUp += _viewerPanel_MouseUp;
             _viewerPanel.Show();
             ((WindowsFormsHost)videoPlayerContainer).Child = _viewerPanel;
+            ((WindowsFormsHost)videoPlayerContainer).SizeChanged -= GalrarelPlayerPlugin_SizeChanged;
             ((WindowsFormsHost)videoPlayerContainer).SizeChanged += GalrarelPlayerPlugin_SizeChanged;
         }
 
@@ -618,7 +629,9 @@ namespace TelviRa
         public byte[] TakeSnapshot()
         {
             _snapShot = null;
-            // Stored in a field so CleanupCurrentSdkInstance can dispose it on the next login.
+            // Stored in a field so the next snapshot, or CleanupCurrentSdkInstance on the next
+            // login, disposes it.
+            _reqParams?.Dispose();
             _reqParams = new RequestParams()
             {
                 DeviceId = _selectedCamera.DeviceId,
@@ -634,12 +647,12 @@ namespace TelviRa
 
             // A fixed request ID is used for every snapshot query.
             uint iRequestId = 100;
-            _requestor.Query(iRequestId, _reqParams);
-            // Blocks until the requestor's result handler sets the event; if no result arrives,
-            // this call never returns.
-            oSignalEvent.WaitOne();
-            // Reset so the next snapshot waits for its own result.
+            // Reset so this snapshot waits for its own result.
             oSignalEvent.Reset();
+            _requestor.Query(iRequestId, _reqParams);
+            // Blocks until the requestor's result handler sets the event, or for at most 10
+            // seconds; with no result in that time the snapshot is null.
+            oSignalEvent.WaitOne(TimeSpan.FromSeconds(10));
 
             return _snapShot;
         }
