@@ -30,9 +30,9 @@ namespace BackEnd.Tests
 			[ProtoMember(2)] public int Id;
 		}
 
-		private static SrpHttpClient Client(string scheme, int port, string user = "alice", string password = "secret")
+		private static SrpHttpClient Client(string scheme, int port, string user = "alice", string password = "secret", string basePath = "/")
 		{
-			var client = new SrpHttpClient(user, password) { BaseAddress = new Uri(scheme + "://127.0.0.1:" + port + "/") };
+			var client = new SrpHttpClient(user, password) { BaseAddress = new Uri(scheme + "://127.0.0.1:" + port + basePath) };
 			client.DefaultRequestHeaders.Add("user-agent", "Tests/1.0");
 			client.DefaultRequestHeaders.Add("x-midalin-session-token", "token-42");
 			return client;
@@ -51,14 +51,16 @@ namespace BackEnd.Tests
 			return Encoding.ASCII.GetString((await done.Task).GetBuffer());
 		}
 
-		[Fact]
-		public async Task GetOverTlsSrpCarriesAgentAndSessionToken()
+		[Theory]
+		[InlineData("/", "/status", "GET /status HTTP/1.1\r\n")]
+		[InlineData("/api/v1/", "status?full=1", "GET /api/v1/status?full=1 HTTP/1.1\r\n")]
+		public async Task GetOverTlsSrpCarriesAgentAndSessionToken(string basePath, string requestUri, string requestLine)
 		{
-			var call = Client("https", ms_tlsPort).GetAsync("/status");
+			var call = Client("https", ms_tlsPort, basePath: basePath).GetAsync(requestUri);
 
 			Assert.Equal(HttpStatusCode.OK, (await call).StatusCode);
 			string seen = await Text(call);
-			Assert.StartsWith("GET /status HTTP/1.1\r\n", seen);
+			Assert.StartsWith(requestLine, seen);
 			Assert.Contains("\r\nUser-Agent: Tests/1.0\r\n", seen);
 			Assert.Contains("\r\nx-midalin-session-token: token-42\r\n", seen);
 		}

@@ -54,7 +54,7 @@ namespace NetCs
 					};
 			}
 
-			var url = BaseAddress + requestUri;
+			var url = new Uri(BaseAddress, requestUri);
 			HttpRequest httpRequest = new HttpRequest();
 			httpRequest.Host = BaseAddress.Host;
 			httpRequest.HttpMethod = NetClr.HttpMethod.HTTP_METHOD_GET;
@@ -70,7 +70,7 @@ namespace NetCs
 				httpRequest.SetOptionalCustomHeader("x-midalin-session-token",DefaultRequestHeaders.GetValues("x-midalin-session-token").First());
 			}
 			HttpMediaType mediaType = new HttpMediaType();
-			httpRequest.HttpUri = requestUri;
+			httpRequest.HttpUri = url.PathAndQuery;
 			return HttpCall(httpRequest);
 		}
 
@@ -95,8 +95,10 @@ namespace NetCs
 						Content = new ByteArrayContent(response.GetBuffer()),
 					};
 
-				// TrySetResult ignores a second callback instead of throwing.
+				// TrySetResult ignores a second callback instead of throwing. The client made for
+				// this one request is released once its response is in.
 				_taskSource.TrySetResult(responseMessage);
+				_client.Dispose();
 			}
 			
 			public Task<HttpResponseMessage> Task { get { return _taskSource.Task; } }
@@ -118,7 +120,7 @@ namespace NetCs
 					};
 			}
 
-			var url = BaseAddress + requestUri;
+			var url = new Uri(BaseAddress, requestUri);
 			HttpRequest httpRequest = new HttpRequest();
 			httpRequest.Host = BaseAddress.Host;
 			httpRequest.HttpMethod = NetClr.HttpMethod.HTTP_METHOD_POST;
@@ -149,7 +151,7 @@ namespace NetCs
 			// An empty body is sent without content or media type.
 			if( payload.Length > 0 )
 				httpRequest.AttachContent(mediaType, payload);
-			httpRequest.HttpUri = requestUri;
+			httpRequest.HttpUri = url.PathAndQuery;
 			return HttpCall(httpRequest);
 		}
 
@@ -175,7 +177,7 @@ namespace NetCs
 			httpChannelConfig.bDechunkResponses = !bPartialResponse;
 
 			// Each call builds a new client and channel on a pool thread; the returned task
-			// completes when the response callback fires.
+			// completes when the response callback fires, which disposes them.
 			return Task.Run(() =>
 			{
 				var httpRequestTask = new HttpRequestTask();
