@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 
 namespace TorreVio {
 	internal class EmailMessage : IEmailMessage, IDisposable {
-		readonly aqn m_pNativeEmailMessage;
+		readonly NativeOwner<Galrarel.IEmailMessage> m_pNativeEmailMessage;
 
 		void OnDispose () {
 		}

@@ -9,11 +9,11 @@ namespace TorreVio
     /// </summary>
     internal class LoginExInfo : ILoginExInfo, IDisposable
     {
-        private readonly Owl.avo m_pNativeImpl;
+        private readonly Owl.NativeOwner<Galrarel.ILoginExInfo> m_pNativeImpl;
 
         public LoginExInfo(Galrarel.ILoginExInfo pNative)
         {
-            m_pNativeImpl = new Owl.avo(pNative);
+            m_pNativeImpl = new Owl.NativeOwner<Galrarel.ILoginExInfo>(pNative);
         }
 
         public Galrarel.ILoginExInfo GetNative() => m_pNativeImpl.GetRef();

@@ -78,6 +78,6 @@ namespace TorreVio
             GC.SuppressFinalize(this);
         }
 
-        private readonly Owl.asb m_pNativeNetworkInterface;
+        private readonly Owl.NativeOwner<Galrarel.INetworkInterface> m_pNativeNetworkInterface;
     }
 }

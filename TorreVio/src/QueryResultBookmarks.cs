@@ -11,7 +11,7 @@ namespace TorreVio
         /// Held weakly, so this result never keeps the data store alive, and Target may be null.
         /// </summary>
         private WeakReference m_pwDataStore;
-        private readonly Owl.atb m_pNativeQueryResult;
+        private readonly Owl.NativeOwner<Galrarel.IQueryResultBookmarks> m_pNativeQueryResult;
 
         private void ReleaseManagedResources()
         {

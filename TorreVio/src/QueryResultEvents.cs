@@ -7,7 +7,7 @@ namespace TorreVio
 {
     internal class QueryResultEvents : IQueryResultEvents, IDisposable
     {
-        private readonly Owl.ata m_pNativeQueryResult;
+        private readonly Owl.NativeOwner<Galrarel.IQueryResultEvents> m_pNativeQueryResult;
 
         private void ReleaseManagedResources()
         {

@@ -7,7 +7,7 @@ namespace TorreVio
 {
     internal class QueryResultTransactions : IQueryResultTransactions, IDisposable
     {
-        private readonly Owl.atc m_pNativeQueryResult;
+        private readonly Owl.NativeOwner<Galrarel.IQueryResultTransactions> m_pNativeQueryResult;
 
         private void ReleaseManagedResources()
         {

@@ -9,7 +9,7 @@ namespace TorreVio
     /// </summary>
     internal class SmtpSettings : ISmtpSettings, IDisposable
     {
-        private readonly Owl.awt m_pNativeSmtpSettings;
+        private readonly Owl.NativeOwner<Galrarel.ISmtpSettings> m_pNativeSmtpSettings;
 
         public virtual string ServerAddress => m_pNativeSmtpSettings.GetRef().ServerAddress;
 

@@ -9,7 +9,7 @@ namespace TorreVio
     {
         public Transaction(Galrarel.ITransaction pNative)
         {
-            m_pNativeTransaction = new Owl.asz(pNative);
+            m_pNativeTransaction = new Owl.NativeOwner<Galrarel.ITransaction>(pNative);
         }
 
         public virtual uint TransactionId => m_pNativeTransaction.GetRef().TransactionId;
@@ -70,6 +70,6 @@ namespace TorreVio
             // No finalization is needed after Dispose(true).
             GC.SuppressFinalize(this);
         }
-        protected readonly Owl.asz m_pNativeTransaction;
+        protected readonly Owl.NativeOwner<Galrarel.ITransaction> m_pNativeTransaction;
     }
 }

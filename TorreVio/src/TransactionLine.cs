@@ -9,11 +9,11 @@ namespace TorreVio
     /// </summary>
     internal class TransactionLine : ITransactionLine, IDisposable
     {
-        protected readonly Owl.axp m_pNativeTransactionLine;
+        protected readonly Owl.NativeOwner<Galrarel.ITransactionLine> m_pNativeTransactionLine;
 
         public TransactionLine(Galrarel.ITransactionLine pNative)
         {
-            m_pNativeTransactionLine = new Owl.axp(pNative);
+            m_pNativeTransactionLine = new Owl.NativeOwner<Galrarel.ITransactionLine>(pNative);
         }
 
         public virtual string Text => m_pNativeTransactionLine.GetRef().Text;

@@ -37,51 +37,6 @@ namespace Owl
         public NativeFactory(object pNative) : base(pNative) { }
     }
 
-    internal class aqn : NativeOwner<Galrarel.IEmailMessage>
-    {
-        public aqn(Galrarel.IEmailMessage pNative) : base(pNative) { }
-    }
-
-    internal class avo : NativeOwner<Galrarel.ILoginExInfo>
-    {
-        public avo(Galrarel.ILoginExInfo pNative) : base(pNative) { }
-    }
-
-    internal class asb : NativeOwner<Galrarel.INetworkInterface>
-    {
-        public asb(Galrarel.INetworkInterface pNative) : base(pNative) { }
-    }
-
-    internal class atb : NativeOwner<Galrarel.IQueryResultBookmarks>
-    {
-        public atb(Galrarel.IQueryResultBookmarks pNative) : base(pNative) { }
-    }
-
-    internal class ata : NativeOwner<Galrarel.IQueryResultEvents>
-    {
-        public ata(Galrarel.IQueryResultEvents pNative) : base(pNative) { }
-    }
-
-    internal class atc : NativeOwner<Galrarel.IQueryResultTransactions>
-    {
-        public atc(Galrarel.IQueryResultTransactions pNative) : base(pNative) { }
-    }
-
-    internal class awt : NativeOwner<Galrarel.ISmtpSettings>
-    {
-        public awt(Galrarel.ISmtpSettings pNative) : base(pNative) { }
-    }
-
-    internal class asz : NativeOwner<Galrarel.ITransaction>
-    {
-        public asz(Galrarel.ITransaction pNative) : base(pNative) { }
-    }
-
-    internal class axp : NativeOwner<Galrarel.ITransactionLine>
-    {
-        public axp(Galrarel.ITransactionLine pNative) : base(pNative) { }
-    }
-
     /// <summary>
     /// Native deleter that an owner of a native pointer calls to free it.
     /// </summary>
