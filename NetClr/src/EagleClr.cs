@@ -5,14 +5,14 @@ namespace EagleClr
     /// <summary>
     /// Owns the native HTTP client proxy.
     /// </summary>
-    internal class af : IDisposable
+    internal class HttpClientProxy : IDisposable
     {
         #region Data Members
         private readonly Eagle.HttpClient m_pHttpClient;
         #endregion
 
         #region Constructors
-        public af(
+        public HttpClientProxy(
             Eagle.HttpClient pHttpClient
             )
         {
@@ -36,14 +36,14 @@ namespace EagleClr
     /// <summary>
     /// Owns a native HTTP message; Dispose lets go of it.
     /// </summary>
-    public class ac : IDisposable
+    public class HttpMessageProxy : IDisposable
     {
         #region Data Members
         private Eagle.HttpMessage m_pHttpMessage;
         #endregion
 
         #region Constructors
-        internal ac(
+        internal HttpMessageProxy(
             Eagle.HttpMessage pHttpMessage
             )
         {

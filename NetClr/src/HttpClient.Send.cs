@@ -8,7 +8,7 @@ namespace NetClr
             TcpChannelConfig tcpConfig
             )
         {
-            m_pHttpClientProxy = new EagleClr.af(new Eagle.HttpClient(httpConfig.bDechunkResponses,
+            m_pHttpClientProxy = new EagleClr.HttpClientProxy(new Eagle.HttpClient(httpConfig.bDechunkResponses,
                 tcpConfig.isSecure, tcpConfig.remoteEndpoint, tcpConfig.srpUsername, tcpConfig.srpPassword));
         }
         #endregion
@@ -24,7 +24,7 @@ namespace NetClr
             )
         {
             m_pHttpClientProxy.GetRef().SendRequest(request.GetRef(), (error, response) =>
-                responseFn(error == null ? null : new Error(error), new HttpResponse(new EagleClr.ac(response))));
+                responseFn(error == null ? null : new Error(error), new HttpResponse(new EagleClr.HttpMessageProxy(response))));
         }
         #endregion
     }

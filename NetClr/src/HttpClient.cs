@@ -7,7 +7,7 @@ namespace NetClr
     public partial class HttpClient : IDisposable
     {
         #region Data Members
-        private readonly unsafe EagleClr.af m_pHttpClientProxy;
+        private readonly unsafe EagleClr.HttpClientProxy m_pHttpClientProxy;
         #endregion
 
         #region Constructors

@@ -10,12 +10,12 @@ namespace NetClr
     public class HttpMessage : IDisposable
     {
         #region Data Members
-        protected readonly unsafe EagleClr.ac m_pHttpMessage;
+        protected readonly unsafe EagleClr.HttpMessageProxy m_pHttpMessage;
         #endregion
 
         #region Constructors
         internal HttpMessage(
-            EagleClr.ac pHttpMessage
+            EagleClr.HttpMessageProxy pHttpMessage
             )
         {
             m_pHttpMessage = pHttpMessage;
@@ -26,8 +26,8 @@ namespace NetClr
         public unsafe HttpVersion HttpVersion {
             set
             {
-                Module1.fdy(Module1.fei(m_pHttpMessage.GetRef()),
-                    Module1.eoi(value));
+                Module1.SetVersion(Module1.GetStartLine(m_pHttpMessage.GetRef()),
+                    Module1.ToNativeVersion(value));
             }
         }
         #endregion

@@ -4,7 +4,7 @@ namespace NetClr
     {
         #region Constructors
         public HttpRequest()
-            : base(new EagleClr.ac(new Eagle.HttpMessage()))
+            : base(new EagleClr.HttpMessageProxy(new Eagle.HttpMessage()))
         {
             // do nothing.
         }

@@ -4,7 +4,7 @@ namespace NetClr
     {
         #region Constructors
         internal HttpResponse(
-            EagleClr.ac pHttpMessage
+            EagleClr.HttpMessageProxy pHttpMessage
             )
             : base(pHttpMessage)
         {

@@ -1,22 +1,21 @@
 namespace NetClr
 {
     /// <summary>
-    /// The native calls that HttpMessage.HttpVersion makes: eoi converts the version to the native
-    /// value, fei gets the part of a native message that holds it, fdy sets it there.
+    /// The native calls that HttpMessage.HttpVersion makes.
     /// </summary>
     internal static class Module1
     {
-        internal static Eagle.HttpStartLine fei(Eagle.HttpMessage pMessage)
+        internal static Eagle.HttpStartLine GetStartLine(Eagle.HttpMessage pMessage)
         {
             return pMessage.StartLine;
         }
 
-        internal static void fdy(Eagle.HttpStartLine pStartLine, Eagle.HttpVersion version)
+        internal static void SetVersion(Eagle.HttpStartLine pStartLine, Eagle.HttpVersion version)
         {
             pStartLine.Version = version;
         }
 
-        internal static Eagle.HttpVersion eoi(HttpVersion version)
+        internal static Eagle.HttpVersion ToNativeVersion(HttpVersion version)
         {
             return version == HttpVersion.HTTP_VERSION_1_0 ? Eagle.HttpVersion.Http10 : Eagle.HttpVersion.Http11;
         }
