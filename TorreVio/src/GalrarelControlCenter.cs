@@ -140,12 +140,12 @@ namespace TorreVio
         /// <summary>
         /// The native client has added an NVR: it gets its wrapper.
         /// </summary>
-        public void HandleNvrListAddEvent(std.cc nvrUuid)
+        public void HandleNvrListAddEvent(string nvrUuid)
         {
-            Galrarel.INvr nvr = m_pNativeClient.GetNvr(nvrUuid.c_str());
+            Galrarel.INvr nvr = m_pNativeClient.GetNvr(nvrUuid);
             lock (m_nvrs)
             {
-                m_nvrs[nvrUuid.c_str()] = new Nvr(this, nvr);
+                m_nvrs[nvrUuid] = new Nvr(this, nvr);
             }
         }
 
@@ -153,10 +153,10 @@ namespace TorreVio
         /// A file archive is a data store that an NVR reads from a file; it is traced, as nothing
         /// here lists archives.
         /// </summary>
-        public void HandleFileArchiveListAddEvent(std.cc nvrUuid, std.cc dataStoreUuid)
+        public void HandleFileArchiveListAddEvent(string nvrUuid, string dataStoreUuid)
         {
             System.Diagnostics.Trace.WriteLineIf(Logger.s_galrarelTraceSwitch.TraceInfo,
-                string.Format("File archive {0} added on NVR {1}", dataStoreUuid.c_str(), nvrUuid.c_str()));
+                string.Format("File archive {0} added on NVR {1}", dataStoreUuid, nvrUuid));
         }
 
         /// <summary>

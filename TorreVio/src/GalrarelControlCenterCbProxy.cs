@@ -17,7 +17,7 @@ namespace TorreVio
             m_parent = new WeakReference(pParent);
         }
 
-        public unsafe void HandleNvrListAddEvent(std.cc nvrUuid)
+        public void HandleNvrListAddEvent(string nvrUuid)
         {
             // Target is read once into a local, so the parent cannot be collected between the null
             // check and the call. Events that arrive after collection are dropped.
@@ -28,7 +28,7 @@ namespace TorreVio
             }
         }
 
-        public unsafe void HandleFileArchiveListAddEvent(std.cc nvrUuid, std.cc dataStoreUuid)
+        public void HandleFileArchiveListAddEvent(string nvrUuid, string dataStoreUuid)
         {
             GalrarelControlCenter galrarelControlCenter = m_parent.Target as GalrarelControlCenter;
             if (galrarelControlCenter != null)

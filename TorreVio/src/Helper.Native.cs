@@ -2,7 +2,7 @@ namespace TorreVio
 {
     internal partial class Helper
     {
-        private static IEvent ConvertEvent_(Galrarel.bv pEvent)
+        private static IEvent ConvertEvent_(Galrarel.IEvent pEvent)
         {
             return pEvent == null ? null : new Event(pEvent);
         }
@@ -13,9 +13,9 @@ namespace TorreVio
     /// </summary>
     internal class Event : IEvent
     {
-        private readonly Galrarel.bv m_pNative;
+        private readonly Galrarel.IEvent m_pNative;
 
-        public Event(Galrarel.bv pNative)
+        public Event(Galrarel.IEvent pNative)
         {
             m_pNative = pNative;
         }

@@ -414,7 +414,7 @@ namespace TorreVio
             }
         }
 
-        public unsafe static IEvent Convert(Galrarel.bv pEvent)
+        public unsafe static IEvent Convert(Galrarel.IEvent pEvent)
         {
             return ConvertEvent_(pEvent);
         }
@@ -433,32 +433,32 @@ namespace TorreVio
             }
         }
 
-        public unsafe static Galrarel.AbsolutePtz_t* Convert( Galrarel.AbsolutePtz_t* a, Point3D sdkPosition )
+        public unsafe static Galrarel.AbsolutePtz_t* Convert( Galrarel.AbsolutePtz_t* pPosition, Point3D sdkPosition )
         {
             // The double coordinates are narrowed to float, so precision beyond float range is
-            // lost. The caller owns the memory at a, and the same pointer is returned for
+            // lost. The caller owns the memory at pPosition, and the same pointer is returned for
             // chaining.
-            Module1.kab( a, ( float )sdkPosition.X, ( float )sdkPosition.Y, ( float )sdkPosition.Z );
+            Module1.SetAbsolutePtz( pPosition, ( float )sdkPosition.X, ( float )sdkPosition.Y, ( float )sdkPosition.Z );
 
-            return a;
+            return pPosition;
         }
 
-        public unsafe static Galrarel.RelativeGraphicRect_t* Convert( Galrarel.RelativeGraphicRect_t* a, RectangleF sdkRect )
+        public unsafe static Galrarel.RelativeGraphicRect_t* Convert( Galrarel.RelativeGraphicRect_t* pRect, RectangleF sdkRect )
         {
             // The native setter takes top, bottom, left, right in that order, not the X, Y, width,
             // height of RectangleF.
-            Module1.kaa( a, sdkRect.Top, sdkRect.Bottom, sdkRect.Left, sdkRect.Right );
+            Module1.SetRelativeGraphicRect( pRect, sdkRect.Top, sdkRect.Bottom, sdkRect.Left, sdkRect.Right );
 
-            return a;
+            return pRect;
         }
 
-        public unsafe static Galrarel.GraphicRect_t* Convert(Galrarel.GraphicRect_t* a, Rectangle sysRect)
+        public unsafe static Galrarel.GraphicRect_t* Convert(Galrarel.GraphicRect_t* pRect, Rectangle sysRect)
         {
             // The casts to ushort are unchecked, so negative or over-65535 edges wrap; for
             // example, -1 becomes 65535. Arguments go in top, bottom, left, right order.
-            Module1.jzx( a, ( ushort )sysRect.Top, ( ushort )sysRect.Bottom, ( ushort )sysRect.Left, ( ushort )sysRect.Right );
+            Module1.SetGraphicRect( pRect, ( ushort )sysRect.Top, ( ushort )sysRect.Bottom, ( ushort )sysRect.Left, ( ushort )sysRect.Right );
 
-            return a;
+            return pRect;
         }
 
         public static uint ConvertOverlay(Overlay sdkOverlay)

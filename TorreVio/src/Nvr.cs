@@ -73,14 +73,14 @@ namespace TorreVio
             m_license.HandleInfoChangedEvent();
         }
 
-        public void HandleAlarmAdd(std.cc alarmId)
+        public void HandleAlarmAdd(string alarmId)
         {
-            Invoker.BeginInvoke(new UuidHandler(RaiseAlarmAddGuiT_), alarmId.c_str());
+            Invoker.BeginInvoke(new UuidHandler(RaiseAlarmAddGuiT_), alarmId);
         }
 
-        public void HandleAlarmRemove(std.cc alarmId)
+        public void HandleAlarmRemove(string alarmId)
         {
-            Invoker.BeginInvoke(new UuidHandler(RaiseAlarmRemoveGuiT_), alarmId.c_str());
+            Invoker.BeginInvoke(new UuidHandler(RaiseAlarmRemoveGuiT_), alarmId);
         }
 
         private static bool Post_(ref bool last, bool now, BoolHandler raise)

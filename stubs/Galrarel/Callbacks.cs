@@ -4,15 +4,15 @@ namespace Galrarel
 {
     public interface IClientCallback
     {
-        void HandleNvrListAddEvent(std.cc nvrUuid);
-        void HandleFileArchiveListAddEvent(std.cc nvrUuid, std.cc dataStoreUuid);
+        void HandleNvrListAddEvent(string nvrUuid);
+        void HandleFileArchiveListAddEvent(string nvrUuid, string dataStoreUuid);
     }
 
     public interface INvrCallback
     {
         void HandleNvrInfoChange();
-        void HandleAlarmAdd(std.cc alarmId);
-        void HandleAlarmRemove(std.cc alarmId);
+        void HandleAlarmAdd(string alarmId);
+        void HandleAlarmRemove(string alarmId);
     }
 
     public interface IAlarmCallback

@@ -47,7 +47,7 @@ namespace Galrarel
                 nvr = new INvr(site, host);
                 m_nvrs[site.Uuid] = nvr;
             }
-            m_callback.HandleNvrListAddEvent(new std.cc(site.Uuid));
+            m_callback.HandleNvrListAddEvent(site.Uuid);
             nvr.Connect();
             return MidalinError_t.Success;
         }

@@ -162,11 +162,11 @@ namespace Galrarel
             {
                 if (authenticated)
                 {
-                    m_callback?.HandleAlarmAdd(new std.cc(alarm.Id));
+                    m_callback?.HandleAlarmAdd(alarm.Id);
                 }
                 else
                 {
-                    m_callback?.HandleAlarmRemove(new std.cc(alarm.Id));
+                    m_callback?.HandleAlarmRemove(alarm.Id);
                 }
             }
         }

@@ -1,26 +1,5 @@
-// Stand-in for the native video SDK's plain values: std::string, boost::mutex, the rectangle and
+// Stand-in for the native video SDK's plain values: boost::mutex, the rectangle and
 // position structs, and the native functions that fill them in.
-namespace std
-{
-    /// <summary>
-    /// A native string as the SDK hands it over.
-    /// </summary>
-    public class cc
-    {
-        private readonly string m_value;
-
-        public cc(string value)
-        {
-            m_value = value;
-        }
-
-        public string c_str()
-        {
-            return m_value;
-        }
-    }
-}
-
 namespace boost
 {
     /// <summary>
@@ -62,26 +41,26 @@ namespace Galrarel
 /// </summary>
 public static unsafe class Module1
 {
-    public static void kab(Galrarel.AbsolutePtz_t* a, float pan, float tilt, float zoom)
+    public static void SetAbsolutePtz(Galrarel.AbsolutePtz_t* pPtz, float pan, float tilt, float zoom)
     {
-        a->pan = pan;
-        a->tilt = tilt;
-        a->zoom = zoom;
+        pPtz->pan = pan;
+        pPtz->tilt = tilt;
+        pPtz->zoom = zoom;
     }
 
-    public static void kaa(Galrarel.RelativeGraphicRect_t* a, float top, float bottom, float left, float right)
+    public static void SetRelativeGraphicRect(Galrarel.RelativeGraphicRect_t* pRect, float top, float bottom, float left, float right)
     {
-        a->top = top;
-        a->bottom = bottom;
-        a->left = left;
-        a->right = right;
+        pRect->top = top;
+        pRect->bottom = bottom;
+        pRect->left = left;
+        pRect->right = right;
     }
 
-    public static void jzx(Galrarel.GraphicRect_t* a, ushort top, ushort bottom, ushort left, ushort right)
+    public static void SetGraphicRect(Galrarel.GraphicRect_t* pRect, ushort top, ushort bottom, ushort left, ushort right)
     {
-        a->top = top;
-        a->bottom = bottom;
-        a->left = left;
-        a->right = right;
+        pRect->top = top;
+        pRect->bottom = bottom;
+        pRect->left = left;
+        pRect->right = right;
     }
 }

@@ -122,11 +122,6 @@ namespace Galrarel
         public DateTime Timestamp { get; set; }
     }
 
-    // The native event.
-    public class bv
-    {
-    }
-
     public class IQueryResultBookmarks
     {
         public List<IBookmark> Results { get; set; } = new List<IBookmark>();
@@ -136,8 +131,8 @@ namespace Galrarel
     {
         public struct Result_t
         {
-            public bv originalEvent;
-            public bv linkedEvent;
+            public IEvent originalEvent;
+            public IEvent linkedEvent;
         }
 
         public List<Result_t> Results { get; set; } = new List<Result_t>();
