@@ -13,7 +13,7 @@ namespace TorreVio
     //-----------------------------------------------------------------------------
     // Bookmark class
     //-----------------------------------------------------------------------------
-    internal /*internal interface*/ partial class Bookmark : IBookmark, IDisposable
+    internal partial class Bookmark : IBookmark, IDisposable
     {
         /// <summary>
         /// Handler list for InfoChanged; it is read without a lock when the event is raised.
@@ -28,7 +28,6 @@ namespace TorreVio
         // Constructor & destructor
         //-----------------------------------------------------------------------
 
-        /*lang explicit*/
         unsafe private void FinalizeInst()
         {
             FinalizeGuiT_();
@@ -55,7 +54,7 @@ namespace TorreVio
             }
         }
 
-        protected virtual void /*delegate*/ raise_InfoChanged()
+        protected virtual void raise_InfoChanged()
         {
             // A local copy means a handler removed on another thread after the null check cannot
             // leave the call with a null field.
@@ -85,13 +84,10 @@ namespace TorreVio
         // See .NET Framework dispose pattern:
         // http://msdn.microsoft.com/en-us/library/b1yfkh5e(VS.80).aspx#Y1128
 
-        /*uni dispose*/
-
-        /*lang*/
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void /*uni dispose*/ Dispose([MarshalAs(UnmanagedType.U1)] bool /*uni dispose*/ A_0 /*uni dispose*/)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0) /*uni dispose*/
+            if (disposing)
             {
                 // The finally disposes the native factory even when instance cleanup throws.
                 try
@@ -100,18 +96,17 @@ namespace TorreVio
                 }
                 finally
                 {
-                    ((IDisposable)m_pNativeFactory).Dispose();  /*uni destructor*/
+                    m_pNativeFactory.Dispose();
                 }
             }
-            else/*uni dispose*/
+            else
             {
                 // Finalizer path: the native factory is left alone here, because other managed
                 // objects may already have been finalized.
-                FinalizeGuiT_(); /*uni finalizer*/
+                FinalizeGuiT_();
             }
         }
 
-        /*lang*/
         public void Dispose()
         {
             Dispose(true);

@@ -9,15 +9,13 @@ namespace TorreVio
     //-----------------------------------------------------------------------------
     // Cell class
     //-----------------------------------------------------------------------------
-    /*lang partial*/
-    internal /*internal interface*/ partial class Cell : ICell, IDisposable
+    internal partial class Cell : ICell, IDisposable
     {
         private unsafe CellNativeImpl* m_pNativeImpl;
 
         //-----------------------------------------------------------------------
         // ICell
         //-----------------------------------------------------------------------
-        /*lang explicit*/
         unsafe private void FinalizeInst()
         {
             FinalizeGuiT_();
@@ -31,21 +29,19 @@ namespace TorreVio
         // See .NET Framework dispose pattern:
         // http://msdn.microsoft.com/en-us/library/b1yfkh5e(VS.80).aspx#Y1128
 
-        /*lang*/
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void /*uni dispose*/ Dispose([MarshalAs(UnmanagedType.U1)] bool /*uni dispose*/ A_0 /*uni dispose*/)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            // A_0 is true when called from Dispose() and false on the finalizer path; both
+            // disposing is true when called from Dispose() and false on the finalizer path; both
             // branches end in FinalizeGuiT_.
-            if (A_0) /*uni dispose*/
+            if (disposing)
                 FinalizeInst();
-            else /*uni dispose*/
+            else
             {
-                FinalizeGuiT_(); /*uni finalizer*/
+                FinalizeGuiT_();
             }
         }
 
-        /*lang*/
         public void Dispose()
         {
             Dispose(true);

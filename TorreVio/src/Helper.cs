@@ -302,16 +302,16 @@ namespace TorreVio
         // Convert
         public static uint Convert(PtzMovement movement)
         {
-            uint flags_1 = 0;
+            uint flags = 0;
 
             // PanTilt maps to bit 1 and Zoom to bit 2, so both give 3. Any other movement bits are
             // dropped.
-            flags_1 |= (uint)(((movement & PtzMovement.PanTilt) == 0) ? 0 : 1);
+            flags |= (uint)(((movement & PtzMovement.PanTilt) == 0) ? 0 : 1);
 
             if ((movement & PtzMovement.Zoom) != 0)
-                flags_1 |= 2;
+                flags |= 2;
 
-            return flags_1;
+            return flags;
         }
 
         public static CodingDependency Convert(Galrarel.IFrameImageH264.CodingDependency_t sysCodingDependencyType)

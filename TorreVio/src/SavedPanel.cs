@@ -9,7 +9,7 @@ namespace TorreVio
     //-----------------------------------------------------------------------------
     // SavedPanel class
     //-----------------------------------------------------------------------------
-    internal /*internal interface*/ partial class SavedPanel : ISavedPanel, IDisposable
+    internal partial class SavedPanel : ISavedPanel, IDisposable
     {
         private unsafe SavedPanelNativeImpl* m_pNativeImpl;
 
@@ -17,7 +17,6 @@ namespace TorreVio
         // Constructor & destructor
         //-----------------------------------------------------------------------
 
-        /*lang explicit*/
         unsafe private void FinalizeInst()
         {
             FinalizeGuiT_();
@@ -30,21 +29,19 @@ namespace TorreVio
         // See .NET Framework dispose pattern:
         // http://msdn.microsoft.com/en-us/library/b1yfkh5e(VS.80).aspx#Y1128
 
-        /*lang*/
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void /*uni dispose*/ Dispose([MarshalAs(UnmanagedType.U1)] bool /*uni dispose*/ A_0 /*uni dispose*/)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // True from Dispose(), false from the finalizer; either way only FinalizeGuiT_ does
             // the work.
-            if (A_0) /*uni dispose*/
+            if (disposing)
                 FinalizeInst();
-            else /*uni dispose*/
+            else
             {
-                FinalizeGuiT_(); /*uni finalizer*/
+                FinalizeGuiT_();
             }
         }
 
-        /*lang*/
         public void Dispose()
         {
             Dispose(true);

@@ -12,7 +12,7 @@ namespace TorreVio
     //-----------------------------------------------------------------------------
     // SavedViewCbProxy class
     //-----------------------------------------------------------------------------
-    internal /*internal interface*/ class SavedViewCbProxy : IDisposable, Galrarel.ISavedViewCallback
+    internal class SavedViewCbProxy : IDisposable, Galrarel.ISavedViewCallback
     {
         /// <summary>
         /// Weak, so a pending native callback registration does not keep the SavedView from being
@@ -24,7 +24,6 @@ namespace TorreVio
         // Constructor & destructor
         //-----------------------------------------------------------------------
 
-        /*lang explicit*/
         unsafe private void FinalizeInst()
         {
         }
@@ -58,19 +57,17 @@ namespace TorreVio
         // See .NET Framework dispose pattern:
         // http://msdn.microsoft.com/en-us/library/b1yfkh5e(VS.80).aspx#Y1128
 
-        /*lang*/
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void /*uni dispose*/ Dispose([MarshalAs(UnmanagedType.U1)] bool /*uni dispose*/ A_0 /*uni dispose*/)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0) /*uni dispose*/
+            if (disposing)
                 FinalizeInst();
-            else /*uni dispose*/
+            else
             {
-                FinalizeGuiT_(); /*uni finalizer*/
+                FinalizeGuiT_();
             }
         }
 
-        /*lang*/
         public void Dispose()
         {
             Dispose(true);
@@ -81,8 +78,7 @@ namespace TorreVio
     //-----------------------------------------------------------------------------
     // SavedView class
     //-----------------------------------------------------------------------------
-    /*lang partial*/
-    internal /*internal interface*/ partial class SavedView : ISavedView, IDisposable
+    internal partial class SavedView : ISavedView, IDisposable
     {
         private VoidHandler m_infoChanged;
         private SavedViewCbProxy m_pCbProxy;
@@ -97,7 +93,6 @@ namespace TorreVio
         // Constructor & destructor
         //-----------------------------------------------------------------------
 
-        /*lang explicit*/
         unsafe private void FinalizeInst()
         {
             FinalizeGuiT_();
@@ -124,7 +119,7 @@ namespace TorreVio
             }
         }
 
-        protected virtual void /*delegate*/ raise_InfoChanged()
+        protected virtual void raise_InfoChanged()
         {
             // The local copy means a concurrent remove cannot cause a call through a null field.
             VoidHandler temp = m_infoChanged;
@@ -198,20 +193,18 @@ namespace TorreVio
         // See .NET Framework dispose pattern:
         // http://msdn.microsoft.com/en-us/library/b1yfkh5e(VS.80).aspx#Y1128
 
-        /*lang*/
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void /*uni dispose*/ Dispose([MarshalAs(UnmanagedType.U1)] bool /*uni dispose*/ A_0 /*uni dispose*/)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0) /*uni dispose*/
+            if (disposing)
                 FinalizeInst();
-            else /*uni dispose*/
+            else
             {
                 // Finalizer path: only FinalizeGuiT_ runs here.
-                FinalizeGuiT_(); /*uni finalizer*/
+                FinalizeGuiT_();
             }
         }
 
-        /*lang*/
         public void Dispose()
         {
             Dispose(true);

@@ -708,12 +708,12 @@ namespace TorreVio
                 m_newEvent = (EventStreamerEventHandler)Delegate.Remove(m_newEvent, value);
             }
         }
-        protected virtual void raise_NewEvent(IEvent value0)
+        protected virtual void raise_NewEvent(IEvent value)
         {
             EventStreamerEventHandler newEvent = m_newEvent;
             if (newEvent != null)
             {
-                newEvent(value0);
+                newEvent(value);
             }
         }
 

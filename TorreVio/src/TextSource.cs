@@ -12,7 +12,7 @@ namespace TorreVio
     //-----------------------------------------------------------------------------
     // TextSourceCbProxy class
     //-----------------------------------------------------------------------------
-    internal /*internal interface*/ class TextSourceCbProxy
+    internal class TextSourceCbProxy
         : IDisposable, Galrarel.ITextSourceCallback
     {
         /// <summary>
@@ -30,7 +30,6 @@ namespace TorreVio
             m_parent = new System.WeakReference(pParent);
         }
 
-        /*lang explicit*/
         unsafe private void FinalizeInst()
         {
         }
@@ -62,19 +61,17 @@ namespace TorreVio
         // See .NET Framework dispose pattern:
         // http://msdn.microsoft.com/en-us/library/b1yfkh5e(VS.80).aspx#Y1128
 
-        /*lang*/
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void /*uni dispose*/ Dispose([MarshalAs(UnmanagedType.U1)] bool /*uni dispose*/ A_0 /*uni dispose*/)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0) /*uni dispose*/
+            if (disposing)
                 FinalizeInst();
-            else /*uni dispose*/
+            else
             {
-                FinalizeGuiT_(); /*uni finalizer*/
+                FinalizeGuiT_();
             }
         }
 
-        /*lang*/
         public void Dispose()
         {
             Dispose(true);
@@ -85,8 +82,7 @@ namespace TorreVio
     //-----------------------------------------------------------------------------
     // TextSource class
     //-----------------------------------------------------------------------------
-    /*lang partial*/
-    internal /*internal interface*/ partial class TextSource : ITextSource, IDisposable
+    internal partial class TextSource : ITextSource, IDisposable
     {
         private VoidHandler m_infoChanged;
         private TextSourceCbProxy m_pCbProxy;
@@ -96,7 +92,6 @@ namespace TorreVio
         //-----------------------------------------------------------------------
         // Constructor & destructor
         //-----------------------------------------------------------------------
-        /*lang explicit*/
         unsafe private void FinalizeInst()
         {
             FinalizeGuiT_();
@@ -124,7 +119,7 @@ namespace TorreVio
             }
         }
 
-        protected virtual void /*delegate*/ raise_InfoChanged()
+        protected virtual void raise_InfoChanged()
         {
             // The local copy guards against a concurrent remove that empties the field between the
             // check and the call.
@@ -154,20 +149,18 @@ namespace TorreVio
         // See .NET Framework dispose pattern:
         // http://msdn.microsoft.com/en-us/library/b1yfkh5e(VS.80).aspx#Y1128
 
-        /*lang*/
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void /*uni dispose*/ Dispose([MarshalAs(UnmanagedType.U1)] bool /*uni dispose*/ A_0 /*uni dispose*/)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0) /*uni dispose*/
+            if (disposing)
                 FinalizeInst();
-            else /*uni dispose*/
+            else
             {
                 // Finalizer path: nothing beyond FinalizeGuiT_ is touched here.
-                FinalizeGuiT_(); /*uni finalizer*/
+                FinalizeGuiT_();
             }
         }
 
-        /*lang*/
         public void Dispose()
         {
             Dispose(true);
