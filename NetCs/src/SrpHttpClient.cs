@@ -69,7 +69,6 @@ namespace NetCs
 			{
 				httpRequest.SetOptionalCustomHeader("x-midalin-session-token",DefaultRequestHeaders.GetValues("x-midalin-session-token").First());
 			}
-			HttpMediaType mediaType = new HttpMediaType();
 			httpRequest.HttpUri = url.PathAndQuery;
 			return HttpCall(httpRequest);
 		}

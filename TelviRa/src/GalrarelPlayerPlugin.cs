@@ -281,7 +281,7 @@ namespace TelviRa
 
                 // Auto-discovery is off, so only the NVR added explicitly below is known to this
                 // instance.
-                var initParams = new SdkInitParams((byte)6, (byte)14)
+                var initParams = new SdkInitParams(6, 14)
                 {
                     AutoDiscoverNvrs = false,
                     ServiceMode = true

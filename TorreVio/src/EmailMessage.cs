@@ -20,7 +20,7 @@ namespace TorreVio {
 				try {
 					OnDispose ();
 				} finally {
-					((IDisposable)(m_pNativeEmailMessage)).Dispose ();
+					m_pNativeEmailMessage.Dispose ();
 				}
 			} else {
 				// The finalizer path leaves the native message object untouched.

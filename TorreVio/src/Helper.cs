@@ -488,17 +488,17 @@ namespace TorreVio
             // This is the inverse of the mapping above. Native bits above 64 are ignored.
             Overlay flags = 0U;
             flags |= (Overlay) (((sysOverlay & 1U) == 0U) ? 0 : 1);
-            if (((int) sysOverlay & 2) != 0)
+            if ((sysOverlay & 2) != 0)
                 flags |= Overlay.CameraLocation;
-            if (((int) sysOverlay & 4) != 0)
+            if ((sysOverlay & 4) != 0)
                 flags |= Overlay.ImageTime;
-            if (((int) sysOverlay & 8) != 0)
+            if ((sysOverlay & 8) != 0)
                 flags |= Overlay.RecordingSymbol;
-            if (((int) sysOverlay & 16) != 0)
+            if ((sysOverlay & 16) != 0)
                 flags |= Overlay.Motion;
-            if (((int) sysOverlay & 32) != 0)
+            if ((sysOverlay & 32) != 0)
                 flags |= Overlay.LicensePlate;
-            if (((int) sysOverlay & 64) != 0)
+            if ((sysOverlay & 64) != 0)
                 flags |= Overlay.Analytics;
             return flags;
         }
@@ -526,13 +526,13 @@ namespace TorreVio
             // This uses the same bit layout as above. Native bit 16 and bits above 32 are ignored.
             BackupStateFlags flags = 0U;
             flags |= (BackupStateFlags) (((sysBackupStateFlags & 1U) == 0U) ? 0 : 1);
-            if (((int) sysBackupStateFlags & 2) != 0)
+            if ((sysBackupStateFlags & 2) != 0)
                 flags |= BackupStateFlags.BackupStateFlag_isProcessing;
-            if (((int) sysBackupStateFlags & 4) != 0)
+            if ((sysBackupStateFlags & 4) != 0)
                 flags |= BackupStateFlags.BackupStateFlag_isStopping;
-            if (((int) sysBackupStateFlags & 32) != 0)
+            if ((sysBackupStateFlags & 32) != 0)
                 flags |= BackupStateFlags.BackupStateFlag_isCancelled;
-            if (((int) sysBackupStateFlags & 8) != 0)
+            if ((sysBackupStateFlags & 8) != 0)
                 flags |= BackupStateFlags.BackupStateFlag_isAutomatic;
             return flags;
         }
@@ -544,39 +544,39 @@ namespace TorreVio
             // 131072 are dropped.
             PtzCapapabilities flags = 0U;
             flags |= (PtzCapapabilities) (((sysPtzCapabilities & 1U) == 0U) ? 0 : 1);
-            if (((int) sysPtzCapabilities & 2) != 0)
+            if ((sysPtzCapabilities & 2) != 0)
                 flags |= PtzCapapabilities.HasFocusControl;
-            if (((int) sysPtzCapabilities & 4) != 0)
+            if ((sysPtzCapabilities & 4) != 0)
                 flags |= PtzCapapabilities.HasFocusDiscrete;
-            if (((int) sysPtzCapabilities & 8) != 0)
+            if ((sysPtzCapabilities & 8) != 0)
                 flags |= PtzCapapabilities.HasZoomControl;
-            if (((int) sysPtzCapabilities & 16) != 0)
+            if ((sysPtzCapabilities & 16) != 0)
                 flags |= PtzCapapabilities.HasPanTilt;
-            if (((int) sysPtzCapabilities & 32) != 0)
+            if ((sysPtzCapabilities & 32) != 0)
                 flags |= PtzCapapabilities.HasSimPanTilt;
-            if (((int) sysPtzCapabilities & 64) != 0)
+            if ((sysPtzCapabilities & 64) != 0)
                 flags |= PtzCapapabilities.HasPresets;
-            if (((int) sysPtzCapabilities & 128) != 0)
+            if ((sysPtzCapabilities & 128) != 0)
                 flags |= PtzCapapabilities.HasPatterns;
-            if (((int) sysPtzCapabilities & 256) != 0)
+            if ((sysPtzCapabilities & 256) != 0)
                 flags |= PtzCapapabilities.HasAux;
-            if (((int) sysPtzCapabilities & 512) != 0)
+            if ((sysPtzCapabilities & 512) != 0)
                 flags |= PtzCapapabilities.HasMenu;
-            if (((int) sysPtzCapabilities & 1024) != 0)
+            if ((sysPtzCapabilities & 1024) != 0)
                 flags |= PtzCapapabilities.HasContinuousPanTilt;
-            if (((int) sysPtzCapabilities & 2048) != 0)
+            if ((sysPtzCapabilities & 2048) != 0)
                 flags |= PtzCapapabilities.HasContinuousZoom;
-            if (((int) sysPtzCapabilities & 4096) != 0)
+            if ((sysPtzCapabilities & 4096) != 0)
                 flags |= PtzCapapabilities.HasRelativePanTilt;
-            if (((int) sysPtzCapabilities & 8192) != 0)
+            if ((sysPtzCapabilities & 8192) != 0)
                 flags |= PtzCapapabilities.HasRelativeZoom;
-            if (((int) sysPtzCapabilities & 16384) != 0)
+            if ((sysPtzCapabilities & 16384) != 0)
                 flags |= PtzCapapabilities.HasRelativeFovPanTilt;
-            if (((int) sysPtzCapabilities & 32768) != 0)
+            if ((sysPtzCapabilities & 32768) != 0)
                 flags |= PtzCapapabilities.HasRelativeFovZoom;
-            if (((int) sysPtzCapabilities & 65536) != 0)
+            if ((sysPtzCapabilities & 65536) != 0)
                 flags |= PtzCapapabilities.HasAbsolutePanTilt;
-            if (((int) sysPtzCapabilities & 131072) != 0)
+            if ((sysPtzCapabilities & 131072) != 0)
                 flags |= PtzCapapabilities.HasAbsoluteZoom;
             return flags;
         }

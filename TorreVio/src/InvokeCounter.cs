@@ -84,7 +84,7 @@ namespace TorreVio
                 // Entries divided by the window's span: 10 timestamps across 2000 ms give
                 // 10*1000/2000 = 5 msgs/s. A span under 1 ms counts as 1 ms.
                 double numerator = m_enqueueTimes.Count * 1000.0;
-                return (double)(numerator / Math.Max(1, m_enqueueTimes.First.Value - m_enqueueTimes.Last.Value));
+                return numerator / Math.Max(1, m_enqueueTimes.First.Value - m_enqueueTimes.Last.Value);
             }
             else
             {
@@ -97,7 +97,7 @@ namespace TorreVio
             if (m_dequeueTimes.Count > 1 && m_dequeueTimes.First != null && m_dequeueTimes.Last != null)
             {
                 double numerator = m_dequeueTimes.Count * 1000.0;
-                return (double)(numerator / Math.Max(1, m_dequeueTimes.First.Value - m_dequeueTimes.Last.Value));
+                return numerator / Math.Max(1, m_dequeueTimes.First.Value - m_dequeueTimes.Last.Value);
             }
             else
             {

@@ -21,12 +21,9 @@ namespace TorreVio
             get
             {
                 List<ICell> result = new List<ICell>();
-                Cell item;
-
                 foreach (Cell cell in this.m_cells)
                 {
-                    item = cell;
-                    result.Add(item);
+                    result.Add(cell);
                 }
 
                 return result;

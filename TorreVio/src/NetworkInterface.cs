@@ -64,7 +64,7 @@ namespace TorreVio
                 }
                 finally
                 {
-                    ((IDisposable)m_pNativeNetworkInterface).Dispose();
+                    m_pNativeNetworkInterface.Dispose();
                 }
                 // Returning here means ReleaseUnmanaged runs only when disposing is false.
                 return;

@@ -162,8 +162,7 @@ namespace TorreVio
 
         virtual public ISavedPanel GetSavedPanelById(string SavedPanelUuid)
         {
-            SavedPanel result = null;
-            ISavedPanel resultItf = result;
+            ISavedPanel resultItf = null;
             // When the identifier is not found, TryGetValue sets the out value to null, and null
             // is returned. A null identifier makes the dictionary throw ArgumentNullException.
             m_savedPanelMap.TryGetValue(SavedPanelUuid, out resultItf);

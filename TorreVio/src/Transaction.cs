@@ -55,7 +55,7 @@ namespace TorreVio
                 }
                 finally
                 {
-                    ((IDisposable)m_pNativeTransaction).Dispose();
+                    m_pNativeTransaction.Dispose();
                 }
                 return;
             }
