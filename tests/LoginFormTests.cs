@@ -6,7 +6,7 @@ using Xunit;
 namespace BackEnd.Tests
 {
 	/// <summary>
-	/// The plug-in's login dialog (job P2's first step), filled in and closed as a user would.
+	/// The plug-in's login dialog, the first step of importing cameras, filled in and closed as a user would.
 	/// </summary>
 	[Collection("Sdk")]
 	public class LoginFormTests

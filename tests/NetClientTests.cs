@@ -16,7 +16,7 @@ using Xunit;
 namespace BackEnd.Tests
 {
 	/// <summary>
-	/// Jobs N1 to N4: SrpHttpClient and NetClr.HttpClient against the stand-in web endpoint.
+	/// SrpHttpClient and NetClr.HttpClient against the stand-in web endpoint, and ProtoBufHelper.
 	/// </summary>
 	public class NetClientTests
 	{

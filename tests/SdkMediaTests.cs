@@ -10,8 +10,8 @@ using Xunit;
 namespace BackEnd.Tests
 {
 	/// <summary>
-	/// Jobs S5, S6, S8, S9 and S12 through GalrarelSdk against the stand-in NVR, and the playback
-	/// clock's rules.
+	/// PTZ, stream groups, frame requests, exports and audio in through GalrarelSdk against the
+	/// stand-in NVR, and the playback clock's rules.
 	/// </summary>
 	[Collection("Sdk")]
 	public class SdkMediaTests

@@ -13,8 +13,8 @@ using Xunit;
 namespace BackEnd.Tests
 {
 	/// <summary>
-	/// Jobs S1 to S4, S10, S11, S13 and S14 through GalrarelSdk against the stand-in NVR, and the
-	/// conversions and invoker rules they rest on.
+	/// Connecting, logging in, devices, alarms, licence, endpoints and event delivery through
+	/// GalrarelSdk against the stand-in NVR, and the conversions and invoker rules they rest on.
 	/// </summary>
 	[Collection("Sdk")]
 	public class SdkTests
