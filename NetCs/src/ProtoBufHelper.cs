@@ -46,17 +46,17 @@ namespace NetCs
 		/// <summary>
 		/// Serialize an object into a stream.
 		/// </summary>
-		public static void Serialize<T>(Stream stream, T @t, Logger logger = null)
+		public static void Serialize<T>(Stream stream, T instance, Logger logger = null)
 		{
 			// A null value writes nothing to the stream and logs nothing.
-			if (@t == null)
+			if (instance == null)
 			{
 				return;
 			}
 
 			try
 			{
-				Serializer.Serialize<T>(stream, @t);
+				Serializer.Serialize<T>(stream, instance);
 			}
 			catch (Exception exception)
 			{

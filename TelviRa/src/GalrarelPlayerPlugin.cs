@@ -316,9 +316,9 @@ namespace TelviRa
 
                 // AddNvr does not hand back the NVR, so it is polled for up to 10 seconds at 100
                 // ms steps; Thread.Sleep blocks the caller during this wait.
-                DateTime lattimeout = DateTime.Now + new TimeSpan(0, 0, 10);
+                DateTime timeout = DateTime.Now + new TimeSpan(0, 0, 10);
 
-                while (DateTime.Now < lattimeout && _nvr == null)
+                while (DateTime.Now < timeout && _nvr == null)
                 {
                     _nvr = _controlCenter.GetNvr(ipEndpoint.Address);
 

@@ -38,7 +38,7 @@ namespace TorreVio
         }
 
         //-----------------------------------------------------------------------
-        // ICbInterface_AvSavedView
+        // Galrarel.ISavedViewCallback
         //-----------------------------------------------------------------------
         public void HandleSavedViewInfoChange()
         {
@@ -170,7 +170,7 @@ namespace TorreVio
         }
 
         //-----------------------------------------------------------------------
-        // ICbInterface_AvSavedView
+        // Galrarel.ISavedViewCallback
         //-----------------------------------------------------------------------
         public void HandleInfoChangedEvent()
         {

@@ -40,7 +40,7 @@ namespace TorreVio
 
 
         //-----------------------------------------------------------------------
-        // TextSourceCbInterface_AvTextSource
+        // Galrarel.ITextSourceCallback
         //-----------------------------------------------------------------------
 
         public void HandleTextSourceInfoChange()
